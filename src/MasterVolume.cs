@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so attaching it has no effect.
+/// </summary>
+public class MasterVolume : MonoBehaviour
+{
+	
+}
