@@ -248,6 +248,10 @@ public class FlyingObjectStatesController : MonoBehaviour{
     /// numberOfCubes batches of cubes tinted with the vehicle material before destroying itself.
     /// </summary>
     private void DestroyVehicle(){
+        ABTest_HordeModeManager hordeModeManager = FindObjectOfType<ABTest_HordeModeManager>();
+        if(hordeModeManager && startStates){
+            hordeModeManager.otherEnemyCounter -= 1;
+        }
         startStates = false;
         flyingMovementController.StopEverything();
         Material material = flyingObjectDamaged.GetVehicleMaterial();

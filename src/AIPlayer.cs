@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AIPlayer : MonoBehaviour
+{
+    public GameObject[] detectionArray;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BreakableObjectNew : MonoBehaviour
+{
+    public bool broken;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CameraKick : MonoBehaviour
+{
+    public GameObject playerObj;
+}

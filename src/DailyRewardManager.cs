@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DailyRewardManager : MonoBehaviour
+{
+    public string[] dailyWords = new string[3];
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FPSRigidBodyWalker : MonoBehaviour
+{
+    public bool crouched;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HeadShot : MonoBehaviour
+{
+    public bool isHeadShot;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LaunchController : MonoBehaviour
+{
+    public bool NoAds;
+    public bool IAPLife;
+}

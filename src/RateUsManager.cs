@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RateUsManager : MonoBehaviour
+{
+    public string[] messageText = new string[5];
+}

@@ -1,0 +1,7 @@
+public enum eAttackLimb
+{
+    LeftHand,
+    RightHand,
+    LeftFoot,
+    RightFoot
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class enableNightVision : MonoBehaviour
+{
+    public bool nightVision;
+}

@@ -1,0 +1,763 @@
+// Stand-in for the Unity engine's math types (vectors, quaternions, colours, random), written for this headless engine.
+namespace UnityEngine
+{
+    public enum Space
+    {
+        World,
+        Self
+    }
+
+    public static class Mathf
+    {
+        public const float PI = (float)System.Math.PI;
+        public const float Infinity = float.PositiveInfinity;
+        public const float NegativeInfinity = float.NegativeInfinity;
+        public const float Deg2Rad = PI / 180f;
+        public const float Rad2Deg = 180f / PI;
+        public static readonly float Epsilon = float.Epsilon;
+
+        public static float Min(float a, float b) => a < b ? a : b;
+        public static float Max(float a, float b) => a > b ? a : b;
+        public static int Min(int a, int b) => a < b ? a : b;
+        public static int Max(int a, int b) => a > b ? a : b;
+
+        public static float Min(params float[] values)
+        {
+            if (values == null || values.Length == 0)
+            {
+                return 0f;
+            }
+            float m = values[0];
+            for (int i = 1; i < values.Length; i++)
+            {
+                if (values[i] < m)
+                {
+                    m = values[i];
+                }
+            }
+            return m;
+        }
+
+        public static float Max(params float[] values)
+        {
+            if (values == null || values.Length == 0)
+            {
+                return 0f;
+            }
+            float m = values[0];
+            for (int i = 1; i < values.Length; i++)
+            {
+                if (values[i] > m)
+                {
+                    m = values[i];
+                }
+            }
+            return m;
+        }
+
+        public static int Min(params int[] values)
+        {
+            if (values == null || values.Length == 0)
+            {
+                return 0;
+            }
+            int m = values[0];
+            for (int i = 1; i < values.Length; i++)
+            {
+                if (values[i] < m)
+                {
+                    m = values[i];
+                }
+            }
+            return m;
+        }
+
+        public static int Max(params int[] values)
+        {
+            if (values == null || values.Length == 0)
+            {
+                return 0;
+            }
+            int m = values[0];
+            for (int i = 1; i < values.Length; i++)
+            {
+                if (values[i] > m)
+                {
+                    m = values[i];
+                }
+            }
+            return m;
+        }
+
+        public static float Abs(float f) => System.Math.Abs(f);
+        public static int Abs(int value) => System.Math.Abs(value);
+        public static float Sign(float f) => f >= 0f ? 1f : -1f;
+
+        public static float Clamp(float value, float min, float max)
+        {
+            if (value < min)
+            {
+                return min;
+            }
+            return value > max ? max : value;
+        }
+
+        public static int Clamp(int value, int min, int max)
+        {
+            if (value < min)
+            {
+                return min;
+            }
+            return value > max ? max : value;
+        }
+
+        public static float Clamp01(float value) => value < 0f ? 0f : (value > 1f ? 1f : value);
+        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+        public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
+        public static float InverseLerp(float a, float b, float value) => a != b ? Clamp01((value - a) / (b - a)) : 0f;
+
+        public static float MoveTowards(float current, float target, float maxDelta)
+        {
+            if (Abs(target - current) <= maxDelta)
+            {
+                return target;
+            }
+            return current + Sign(target - current) * maxDelta;
+        }
+
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = Repeat(target - current, 360f);
+            return delta > 180f ? delta - 360f : delta;
+        }
+
+        public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
+
+        public static float Sin(float f) => (float)System.Math.Sin(f);
+        public static float Cos(float f) => (float)System.Math.Cos(f);
+        public static float Tan(float f) => (float)System.Math.Tan(f);
+        public static float Asin(float f) => (float)System.Math.Asin(f);
+        public static float Acos(float f) => (float)System.Math.Acos(f);
+        public static float Atan(float f) => (float)System.Math.Atan(f);
+        public static float Atan2(float y, float x) => (float)System.Math.Atan2(y, x);
+        public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
+        public static float Pow(float f, float p) => (float)System.Math.Pow(f, p);
+        public static float Exp(float power) => (float)System.Math.Exp(power);
+        public static float Log(float f) => (float)System.Math.Log(f);
+        public static float Floor(float f) => (float)System.Math.Floor(f);
+        public static float Ceil(float f) => (float)System.Math.Ceiling(f);
+        public static float Round(float f) => (float)System.Math.Round(f, System.MidpointRounding.ToEven);
+        public static int FloorToInt(float f) => (int)System.Math.Floor(f);
+        public static int CeilToInt(float f) => (int)System.Math.Ceiling(f);
+        public static int RoundToInt(float f) => (int)System.Math.Round(f, System.MidpointRounding.ToEven);
+        public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
+
+        public static float PingPong(float t, float length)
+        {
+            t = Repeat(t, length * 2f);
+            return length - Abs(t - length);
+        }
+
+        public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8f);
+    }
+
+    public struct Vector3 : System.IEquatable<Vector3>
+    {
+        public float x;
+        public float y;
+        public float z;
+
+        public Vector3(float x, float y, float z)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+        }
+
+        public Vector3(float x, float y)
+        {
+            this.x = x;
+            this.y = y;
+            z = 0f;
+        }
+
+        public static Vector3 zero => new Vector3(0f, 0f, 0f);
+        public static Vector3 one => new Vector3(1f, 1f, 1f);
+        public static Vector3 up => new Vector3(0f, 1f, 0f);
+        public static Vector3 down => new Vector3(0f, -1f, 0f);
+        public static Vector3 forward => new Vector3(0f, 0f, 1f);
+        public static Vector3 back => new Vector3(0f, 0f, -1f);
+        public static Vector3 right => new Vector3(1f, 0f, 0f);
+        public static Vector3 left => new Vector3(-1f, 0f, 0f);
+
+        public float sqrMagnitude => x * x + y * y + z * z;
+        public float magnitude => (float)System.Math.Sqrt((double)x * x + (double)y * y + (double)z * z);
+        public Vector3 normalized => Normalize(this);
+
+        public void Normalize()
+        {
+            this = Normalize(this);
+        }
+
+        public static Vector3 Normalize(Vector3 value)
+        {
+            float mag = value.magnitude;
+            return mag > 1e-5f ? value / mag : zero;
+        }
+
+        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
+        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+        public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
+        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+        public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
+        public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
+
+        public bool Equals(Vector3 other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z);
+        public override bool Equals(object other) => other is Vector3 v && Equals(v);
+        public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
+
+        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+        public static float SqrMagnitude(Vector3 vector) => vector.sqrMagnitude;
+        public static float Magnitude(Vector3 vector) => vector.magnitude;
+        public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+        public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+        public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
+        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+        public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z));
+        public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z));
+        public static Vector3 Reflect(Vector3 direction, Vector3 normal) => direction - 2f * Dot(normal, direction) * normal;
+
+        public static Vector3 Project(Vector3 vector, Vector3 onNormal)
+        {
+            float sqr = Dot(onNormal, onNormal);
+            return sqr < Mathf.Epsilon ? zero : onNormal * (Dot(vector, onNormal) / sqr);
+        }
+
+        public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal) => vector - Project(vector, planeNormal);
+
+        public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
+        {
+            float sqr = vector.sqrMagnitude;
+            return sqr > maxLength * maxLength ? vector * (maxLength / (float)System.Math.Sqrt(sqr)) : vector;
+        }
+
+        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+        {
+            Vector3 delta = target - current;
+            float dist = delta.magnitude;
+            if (dist <= maxDistanceDelta || dist == 0f)
+            {
+                return target;
+            }
+            return current + delta * (maxDistanceDelta / dist);
+        }
+
+        public static float Angle(Vector3 from, Vector3 to)
+        {
+            double denom = System.Math.Sqrt((double)from.sqrMagnitude * to.sqrMagnitude);
+            if (denom < 1e-15)
+            {
+                return 0f;
+            }
+            double cos = ((double)from.x * to.x + (double)from.y * to.y + (double)from.z * to.z) / denom;
+            return (float)(System.Math.Acos(System.Math.Clamp(cos, -1.0, 1.0)) * 180.0 / System.Math.PI);
+        }
+
+        public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
+        {
+            float currentMag = current.magnitude;
+            float targetMag = target.magnitude;
+            if (currentMag < 1e-6f || targetMag < 1e-6f)
+            {
+                return MoveTowards(current, target, maxMagnitudeDelta);
+            }
+            float newMag = Mathf.Max(0f, Mathf.MoveTowards(currentMag, targetMag, maxMagnitudeDelta));
+            Vector3 from = current / currentMag;
+            Vector3 to = target / targetMag;
+            double cos = System.Math.Clamp((double)Dot(from, to), -1.0, 1.0);
+            double angle = System.Math.Acos(cos);
+            if (angle <= maxRadiansDelta)
+            {
+                return to * newMag;
+            }
+            double step = System.Math.Max(maxRadiansDelta, angle - System.Math.PI);
+            Vector3 perp = to - from * (float)cos;
+            if (perp.sqrMagnitude < 1e-12f)
+            {
+                perp = Cross(from, System.Math.Abs(from.x) < 0.9f ? right : up);
+            }
+            perp = Normalize(perp);
+            Vector3 dir = from * (float)System.Math.Cos(step) + perp * (float)System.Math.Sin(step);
+            return Normalize(dir) * newMag;
+        }
+
+        public override string ToString() => ToString("F1");
+
+        public string ToString(string format)
+        {
+            System.IFormatProvider c = System.Globalization.CultureInfo.InvariantCulture;
+            return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ", " + z.ToString(format, c) + ")";
+        }
+    }
+
+    public struct Quaternion : System.IEquatable<Quaternion>
+    {
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Quaternion(float x, float y, float z, float w)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+            this.w = w;
+        }
+
+        public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
+
+        public Vector3 eulerAngles
+        {
+            get => ToEuler(this);
+            set => this = Euler(value);
+        }
+
+        public Quaternion normalized => Normalize(this);
+
+        public void Normalize()
+        {
+            this = Normalize(this);
+        }
+
+        public static Quaternion Normalize(Quaternion q)
+        {
+            double mag = System.Math.Sqrt((double)q.x * q.x + (double)q.y * q.y + (double)q.z * q.z + (double)q.w * q.w);
+            if (mag < 1e-12)
+            {
+                return identity;
+            }
+            return new Quaternion((float)(q.x / mag), (float)(q.y / mag), (float)(q.z / mag), (float)(q.w / mag));
+        }
+
+        public static Quaternion operator *(Quaternion a, Quaternion b)
+        {
+            return new Quaternion(
+                a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+                a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+                a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+                a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+        }
+
+        public static Vector3 operator *(Quaternion q, Vector3 v)
+        {
+            double qx = q.x, qy = q.y, qz = q.z, qw = q.w;
+            double tx = 2.0 * (qy * v.z - qz * v.y);
+            double ty = 2.0 * (qz * v.x - qx * v.z);
+            double tz = 2.0 * (qx * v.y - qy * v.x);
+            return new Vector3(
+                (float)(v.x + qw * tx + (qy * tz - qz * ty)),
+                (float)(v.y + qw * ty + (qz * tx - qx * tz)),
+                (float)(v.z + qw * tz + (qx * ty - qy * tx)));
+        }
+
+        public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
+        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
+
+        public bool Equals(Quaternion other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
+        public override bool Equals(object other) => other is Quaternion q && Equals(q);
+        public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
+
+        public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+
+        public static Quaternion Inverse(Quaternion q)
+        {
+            float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
+            if (n < 1e-20f)
+            {
+                return identity;
+            }
+            return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
+        }
+
+        public static Quaternion Euler(float x, float y, float z)
+        {
+            double d = System.Math.PI / 360.0;
+            double sx = System.Math.Sin(x * d), cx = System.Math.Cos(x * d);
+            double sy = System.Math.Sin(y * d), cy = System.Math.Cos(y * d);
+            double sz = System.Math.Sin(z * d), cz = System.Math.Cos(z * d);
+            return new Quaternion(
+                (float)(cy * sx * cz + sy * cx * sz),
+                (float)(sy * cx * cz - cy * sx * sz),
+                (float)(cy * cx * sz - sy * sx * cz),
+                (float)(cy * cx * cz + sy * sx * sz));
+        }
+
+        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
+
+        private static Vector3 ToEuler(Quaternion q)
+        {
+            double n = System.Math.Sqrt((double)q.x * q.x + (double)q.y * q.y + (double)q.z * q.z + (double)q.w * q.w);
+            if (n < 1e-12)
+            {
+                return Vector3.zero;
+            }
+            double x = q.x / n, y = q.y / n, z = q.z / n, w = q.w / n;
+            double m00 = 1.0 - 2.0 * (y * y + z * z);
+            double m01 = 2.0 * (x * y - w * z);
+            double m02 = 2.0 * (x * z + w * y);
+            double m10 = 2.0 * (x * y + w * z);
+            double m11 = 1.0 - 2.0 * (x * x + z * z);
+            double m12 = 2.0 * (y * z - w * x);
+            double m20 = 2.0 * (x * z - w * y);
+            double m21 = 2.0 * (y * z + w * x);
+            double m22 = 1.0 - 2.0 * (x * x + y * y);
+            double cosPitch = System.Math.Sqrt(m10 * m10 + m11 * m11);
+            double pitch, yaw, roll;
+            if (cosPitch < 1e-6)
+            {
+                roll = 0.0;
+                if (m12 < 0.0)
+                {
+                    pitch = System.Math.PI / 2.0;
+                    yaw = System.Math.Atan2(m01 - m20, m00 + m21);
+                }
+                else
+                {
+                    pitch = -System.Math.PI / 2.0;
+                    yaw = System.Math.Atan2(-(m01 + m20), m00 - m21);
+                }
+            }
+            else
+            {
+                pitch = System.Math.Atan2(-m12, cosPitch);
+                double diff = System.Math.Atan2(m01 - m20, m00 + m21);
+                double sum = System.Math.Atan2(-(m01 + m20), m00 - m21);
+                yaw = (sum + diff) * 0.5;
+                roll = (sum - diff) * 0.5;
+                double check = System.Math.Sin(yaw) * m02 + System.Math.Cos(yaw) * m22 + System.Math.Sin(roll) * m10 + System.Math.Cos(roll) * m11;
+                if (check < 0.0)
+                {
+                    yaw += System.Math.PI;
+                    roll += System.Math.PI;
+                }
+            }
+            return new Vector3(WrapDegrees(pitch), WrapDegrees(yaw), WrapDegrees(roll));
+        }
+
+        private static float WrapDegrees(double radians)
+        {
+            double deg = radians * 180.0 / System.Math.PI;
+            deg %= 360.0;
+            if (deg < 0.0)
+            {
+                deg += 360.0;
+            }
+            float result = (float)deg + 0f;
+            return result >= 360f ? 0f : result;
+        }
+
+        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        {
+            double mag = System.Math.Sqrt((double)axis.x * axis.x + (double)axis.y * axis.y + (double)axis.z * axis.z);
+            if (mag < 1e-12)
+            {
+                return identity;
+            }
+            double half = angle * System.Math.PI / 360.0;
+            double s = System.Math.Sin(half) / mag;
+            return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)System.Math.Cos(half));
+        }
+
+        public void ToAngleAxis(out float angle, out Vector3 axis)
+        {
+            Quaternion q = Normalize(this);
+            if (q.w < 0f)
+            {
+                q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
+            }
+            double s = System.Math.Sqrt((double)q.x * q.x + (double)q.y * q.y + (double)q.z * q.z);
+            angle = (float)(2.0 * System.Math.Atan2(s, q.w) * 180.0 / System.Math.PI);
+            axis = s < 1e-9 ? Vector3.right : new Vector3((float)(q.x / s), (float)(q.y / s), (float)(q.z / s));
+        }
+
+        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+        {
+            Vector3 from = fromDirection.normalized;
+            Vector3 to = toDirection.normalized;
+            if (from.sqrMagnitude == 0f || to.sqrMagnitude == 0f)
+            {
+                return identity;
+            }
+            float d = Vector3.Dot(from, to);
+            if (d < -0.999999f)
+            {
+                Vector3 axis = Vector3.Cross(from, Vector3.right);
+                if (axis.sqrMagnitude < 1e-6f)
+                {
+                    axis = Vector3.Cross(from, Vector3.up);
+                }
+                return AngleAxis(180f, axis);
+            }
+            Vector3 c = Vector3.Cross(from, to);
+            return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
+        }
+
+        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
+
+        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+        {
+            Vector3 f = forward.normalized;
+            if (f.sqrMagnitude == 0f)
+            {
+                return identity;
+            }
+            Vector3 r = Vector3.Cross(upwards, f);
+            if (r.sqrMagnitude < 1e-12f)
+            {
+                return FromToRotation(Vector3.forward, f);
+            }
+            r = r.normalized;
+            Vector3 u = Vector3.Cross(f, r);
+            double m00 = r.x, m10 = r.y, m20 = r.z;
+            double m01 = u.x, m11 = u.y, m21 = u.z;
+            double m02 = f.x, m12 = f.y, m22 = f.z;
+            double trace = m00 + m11 + m22;
+            double qx, qy, qz, qw;
+            if (trace > 0.0)
+            {
+                double s = System.Math.Sqrt(trace + 1.0) * 2.0;
+                qw = 0.25 * s;
+                qx = (m21 - m12) / s;
+                qy = (m02 - m20) / s;
+                qz = (m10 - m01) / s;
+            }
+            else if (m00 > m11 && m00 > m22)
+            {
+                double s = System.Math.Sqrt(1.0 + m00 - m11 - m22) * 2.0;
+                qw = (m21 - m12) / s;
+                qx = 0.25 * s;
+                qy = (m01 + m10) / s;
+                qz = (m02 + m20) / s;
+            }
+            else if (m11 > m22)
+            {
+                double s = System.Math.Sqrt(1.0 + m11 - m00 - m22) * 2.0;
+                qw = (m02 - m20) / s;
+                qx = (m01 + m10) / s;
+                qy = 0.25 * s;
+                qz = (m12 + m21) / s;
+            }
+            else
+            {
+                double s = System.Math.Sqrt(1.0 + m22 - m00 - m11) * 2.0;
+                qw = (m10 - m01) / s;
+                qx = (m02 + m20) / s;
+                qy = (m12 + m21) / s;
+                qz = 0.25 * s;
+            }
+            return Normalize(new Quaternion((float)qx, (float)qy, (float)qz, (float)qw));
+        }
+
+        public static float Angle(Quaternion a, Quaternion b)
+        {
+            Quaternion d = Inverse(a) * b;
+            double v = System.Math.Sqrt((double)d.x * d.x + (double)d.y * d.y + (double)d.z * d.z);
+            return (float)(2.0 * System.Math.Atan2(v, System.Math.Abs((double)d.w)) * 180.0 / System.Math.PI);
+        }
+
+        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
+
+        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
+        {
+            double dot = (double)a.x * b.x + (double)a.y * b.y + (double)a.z * b.z + (double)a.w * b.w;
+            double sign = 1.0;
+            if (dot < 0.0)
+            {
+                dot = -dot;
+                sign = -1.0;
+            }
+            double wa, wb;
+            if (dot > 0.9999)
+            {
+                wa = 1.0 - t;
+                wb = t;
+            }
+            else
+            {
+                double theta = System.Math.Acos(dot);
+                double s = System.Math.Sin(theta);
+                wa = System.Math.Sin((1.0 - t) * theta) / s;
+                wb = System.Math.Sin(t * theta) / s;
+            }
+            wb *= sign;
+            return Normalize(new Quaternion(
+                (float)(wa * a.x + wb * b.x),
+                (float)(wa * a.y + wb * b.y),
+                (float)(wa * a.z + wb * b.z),
+                (float)(wa * a.w + wb * b.w)));
+        }
+
+        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
+
+        public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
+        {
+            float wb = Dot(a, b) < 0f ? -t : t;
+            float wa = 1f - t;
+            return Normalize(new Quaternion(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w));
+        }
+
+        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
+        {
+            float angle = Angle(from, to);
+            if (angle == 0f)
+            {
+                return to;
+            }
+            return SlerpUnclamped(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
+        }
+
+        public override string ToString() => ToString("F1");
+
+        public string ToString(string format)
+        {
+            System.IFormatProvider c = System.Globalization.CultureInfo.InvariantCulture;
+            return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ", " + z.ToString(format, c) + ", " + w.ToString(format, c) + ")";
+        }
+    }
+
+    public struct Color : System.IEquatable<Color>
+    {
+        public float r;
+        public float g;
+        public float b;
+        public float a;
+
+        public Color(float r, float g, float b, float a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public Color(float r, float g, float b)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            a = 1f;
+        }
+
+        public static Color red => new Color(1f, 0f, 0f, 1f);
+        public static Color green => new Color(0f, 1f, 0f, 1f);
+        public static Color blue => new Color(0f, 0f, 1f, 1f);
+        public static Color white => new Color(1f, 1f, 1f, 1f);
+        public static Color black => new Color(0f, 0f, 0f, 1f);
+        public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f, 1f);
+        public static Color cyan => new Color(0f, 1f, 1f, 1f);
+        public static Color magenta => new Color(1f, 0f, 1f, 1f);
+        public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
+        public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1f);
+        public static Color clear => new Color(0f, 0f, 0f, 0f);
+
+        public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
+        public static Color operator -(Color x, Color y) => new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
+        public static Color operator *(Color x, Color y) => new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a);
+        public static Color operator *(Color x, float d) => new Color(x.r * d, x.g * d, x.b * d, x.a * d);
+        public static Color operator *(float d, Color x) => new Color(x.r * d, x.g * d, x.b * d, x.a * d);
+        public static Color operator /(Color x, float d) => new Color(x.r / d, x.g / d, x.b / d, x.a / d);
+
+        public static bool operator ==(Color x, Color y)
+        {
+            float dr = x.r - y.r, dg = x.g - y.g, db = x.b - y.b, da = x.a - y.a;
+            return dr * dr + dg * dg + db * db + da * da < 1e-10f;
+        }
+
+        public static bool operator !=(Color x, Color y) => !(x == y);
+
+        public static Color Lerp(Color x, Color y, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
+        }
+
+        public bool Equals(Color other) => r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a);
+        public override bool Equals(object other) => other is Color c && Equals(c);
+        public override int GetHashCode() => r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1);
+
+        public override string ToString()
+        {
+            System.IFormatProvider c = System.Globalization.CultureInfo.InvariantCulture;
+            return "RGBA(" + r.ToString("F3", c) + ", " + g.ToString("F3", c) + ", " + b.ToString("F3", c) + ", " + a.ToString("F3", c) + ")";
+        }
+    }
+
+    public struct Color32 : System.IEquatable<Color32>
+    {
+        public byte r;
+        public byte g;
+        public byte b;
+        public byte a;
+
+        public Color32(byte r, byte g, byte b, byte a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
+
+        public static implicit operator Color32(Color c) => new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
+
+        private static byte ToByte(float f) => (byte)System.Math.Round(Mathf.Clamp01(f) * 255f);
+
+        public bool Equals(Color32 other) => r == other.r && g == other.g && b == other.b && a == other.a;
+        public override bool Equals(object other) => other is Color32 c && Equals(c);
+        public override int GetHashCode() => (r << 24) | (g << 16) | (b << 8) | a;
+        public override string ToString() => "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
+    }
+
+    public static class Random
+    {
+        private static System.Random generator = new System.Random(0);
+
+        public static void InitState(int seed)
+        {
+            generator = new System.Random(seed);
+        }
+
+        public static float value => generator.Next(0, 16777217) / 16777216f;
+
+        public static int Range(int minInclusive, int maxExclusive)
+        {
+            if (maxExclusive <= minInclusive)
+            {
+                return minInclusive;
+            }
+            return generator.Next(minInclusive, maxExclusive);
+        }
+
+        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
+    }
+
+    public struct LayerMask
+    {
+        private int mask;
+
+        public int value
+        {
+            get => mask;
+            set => mask = value;
+        }
+
+        public static implicit operator int(LayerMask mask) => mask.mask;
+
+        public static implicit operator LayerMask(int intVal) => new LayerMask { mask = intVal };
+    }
+}
