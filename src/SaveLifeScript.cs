@@ -89,7 +89,6 @@ public class SaveLifeScript : MonoBehaviour {
             if(FindObjectOfType<LevelAnalytics>())
             {
                 LevelAnalytics levelAnalytics = FindObjectOfType<LevelAnalytics>();
-                levelAnalytics.deathAds++;
                 Debug.LogFormat("Analytics: {0}, deathwatch", levelAnalytics.levelName);
             }
 

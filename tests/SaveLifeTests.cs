@@ -34,7 +34,7 @@ public class SaveLifeTests
         Assert.Equal(1f, Time.timeScale);
         Assert.False(save.gameObject.activeSelf);
         Assert.Equal(1, UI.AdsCount);
-        Assert.Equal(2, Object.FindObjectOfType<LevelAnalytics>().deathAds);
+        Assert.Equal(1, Object.FindObjectOfType<LevelAnalytics>().deathAds);
         Assert.Equal(1, AnalyticsManager.Instance.m_NumberOfDeathWatches);
         Assert.True(Play.Logged("Advertisement shown: Ad5Death"));
         Assert.True(Play.Logged("GoogleAnalytics hit: DeathVideos, Watched, Level, 1"));
@@ -75,6 +75,7 @@ public class SaveLifeTests
         save.SaveLife();
         Assert.Equal(100f, Player.hitPoints);
         Assert.Equal(0, AnalyticsManager.Instance.m_NumberOfDeathWatches);
+        Assert.Equal(0, Object.FindObjectOfType<LevelAnalytics>().deathAds);
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("Advertisement") || l.Contains("DeathVideo"));
     }
 
