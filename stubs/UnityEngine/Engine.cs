@@ -482,6 +482,7 @@ namespace UnityEngine
             Time.time = Time.realtimeSinceStartup = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
+            Random.InitState(0);
             RenderSettings.ambientLight = Color.gray;
         }
     }
