@@ -15,6 +15,10 @@ public class FlyingMovementController : MonoBehaviour{
     [SerializeField]
     private float speed;
 
+    [Tooltip("Turning speed in degrees per second")]
+    [SerializeField]
+    private float turnSpeed;
+
     [Tooltip("Points flown through in a loop while no player is around")]
     [SerializeField]
     private Transform[] waypoints;
@@ -123,7 +127,7 @@ public class FlyingMovementController : MonoBehaviour{
         Vector3 direction = point - transform.position;
         direction.y = 0;
         if(direction.sqrMagnitude > 0.0001f){
-            transform.rotation = Quaternion.LookRotation(direction);
+            transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(direction), turnSpeed * Time.deltaTime);
         }
     }
 

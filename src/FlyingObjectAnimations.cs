@@ -14,6 +14,10 @@ public class FlyingObjectAnimations : MonoBehaviour{
     [SerializeField]
     private float maxTilt;
 
+    [Tooltip("Degrees per second the tilt changes by")]
+    [SerializeField]
+    private float tiltSpeed;
+
     private float frontTiltDegrees;
     private Vector3 lastPosition;
 
@@ -24,7 +28,7 @@ public class FlyingObjectAnimations : MonoBehaviour{
     private void Update(){
         if(Time.deltaTime > 0){
             float speed = Vector3.Distance(transform.position, lastPosition) / Time.deltaTime;
-            frontTiltDegrees = Mathf.Clamp(speed * tiltPerSpeed, 0, maxTilt);
+            frontTiltDegrees = Mathf.MoveTowards(frontTiltDegrees, Mathf.Clamp(speed * tiltPerSpeed, 0, maxTilt), tiltSpeed * Time.deltaTime);
         }
         lastPosition = transform.position;
 
