@@ -10,11 +10,8 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)System.Math.PI;
-        public const float Infinity = float.PositiveInfinity;
-        public const float NegativeInfinity = float.NegativeInfinity;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public static readonly float Epsilon = float.Epsilon;
 
         public static float Min(float a, float b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
@@ -90,7 +87,6 @@ namespace UnityEngine
         }
 
         public static float Abs(float f) => System.Math.Abs(f);
-        public static int Abs(int value) => System.Math.Abs(value);
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
 
         public static float Clamp(float value, float min, float max)
@@ -102,19 +98,8 @@ namespace UnityEngine
             return value > max ? max : value;
         }
 
-        public static int Clamp(int value, int min, int max)
-        {
-            if (value < min)
-            {
-                return min;
-            }
-            return value > max ? max : value;
-        }
-
         public static float Clamp01(float value) => value < 0f ? 0f : (value > 1f ? 1f : value);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-        public static float InverseLerp(float a, float b, float value) => a != b ? Clamp01((value - a) / (b - a)) : 0f;
 
         public static float MoveTowards(float current, float target, float maxDelta)
         {
@@ -125,40 +110,13 @@ namespace UnityEngine
             return current + Sign(target - current) * maxDelta;
         }
 
-        public static float DeltaAngle(float current, float target)
-        {
-            float delta = Repeat(target - current, 360f);
-            return delta > 180f ? delta - 360f : delta;
-        }
-
-        public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
-
         public static float Sin(float f) => (float)System.Math.Sin(f);
         public static float Cos(float f) => (float)System.Math.Cos(f);
         public static float Tan(float f) => (float)System.Math.Tan(f);
-        public static float Asin(float f) => (float)System.Math.Asin(f);
-        public static float Acos(float f) => (float)System.Math.Acos(f);
         public static float Atan(float f) => (float)System.Math.Atan(f);
-        public static float Atan2(float y, float x) => (float)System.Math.Atan2(y, x);
         public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
-        public static float Pow(float f, float p) => (float)System.Math.Pow(f, p);
-        public static float Exp(float power) => (float)System.Math.Exp(power);
-        public static float Log(float f) => (float)System.Math.Log(f);
-        public static float Floor(float f) => (float)System.Math.Floor(f);
-        public static float Ceil(float f) => (float)System.Math.Ceiling(f);
-        public static float Round(float f) => (float)System.Math.Round(f, System.MidpointRounding.ToEven);
-        public static int FloorToInt(float f) => (int)System.Math.Floor(f);
-        public static int CeilToInt(float f) => (int)System.Math.Ceiling(f);
         public static int RoundToInt(float f) => (int)System.Math.Round(f, System.MidpointRounding.ToEven);
-        public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
 
-        public static float PingPong(float t, float length)
-        {
-            t = Repeat(t, length * 2f);
-            return length - Abs(t - length);
-        }
-
-        public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8f);
     }
 
     public struct Vector3 : System.IEquatable<Vector3>
@@ -220,29 +178,10 @@ namespace UnityEngine
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static float SqrMagnitude(Vector3 vector) => vector.sqrMagnitude;
-        public static float Magnitude(Vector3 vector) => vector.magnitude;
         public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
         public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-        public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z));
-        public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z));
-        public static Vector3 Reflect(Vector3 direction, Vector3 normal) => direction - 2f * Dot(normal, direction) * normal;
-
-        public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-        {
-            float sqr = Dot(onNormal, onNormal);
-            return sqr < Mathf.Epsilon ? zero : onNormal * (Dot(vector, onNormal) / sqr);
-        }
-
-        public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal) => vector - Project(vector, planeNormal);
-
-        public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-        {
-            float sqr = vector.sqrMagnitude;
-            return sqr > maxLength * maxLength ? vector * (maxLength / (float)System.Math.Sqrt(sqr)) : vector;
-        }
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
         {
@@ -253,17 +192,6 @@ namespace UnityEngine
                 return target;
             }
             return current + delta * (maxDistanceDelta / dist);
-        }
-
-        public static float Angle(Vector3 from, Vector3 to)
-        {
-            double denom = System.Math.Sqrt((double)from.sqrMagnitude * to.sqrMagnitude);
-            if (denom < 1e-15)
-            {
-                return 0f;
-            }
-            double cos = ((double)from.x * to.x + (double)from.y * to.y + (double)from.z * to.z) / denom;
-            return (float)(System.Math.Acos(System.Math.Clamp(cos, -1.0, 1.0)) * 180.0 / System.Math.PI);
         }
 
         public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
@@ -294,13 +222,8 @@ namespace UnityEngine
             return Normalize(dir) * newMag;
         }
 
-        public override string ToString() => ToString("F1");
+        public override string ToString() => "(" + x.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + ", " + y.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + ", " + z.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + ")";
 
-        public string ToString(string format)
-        {
-            System.IFormatProvider c = System.Globalization.CultureInfo.InvariantCulture;
-            return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ", " + z.ToString(format, c) + ")";
-        }
     }
 
     public struct Quaternion : System.IEquatable<Quaternion>
@@ -472,18 +395,6 @@ namespace UnityEngine
             return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)System.Math.Cos(half));
         }
 
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = Normalize(this);
-            if (q.w < 0f)
-            {
-                q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-            }
-            double s = System.Math.Sqrt((double)q.x * q.x + (double)q.y * q.y + (double)q.z * q.z);
-            angle = (float)(2.0 * System.Math.Atan2(s, q.w) * 180.0 / System.Math.PI);
-            axis = s < 1e-9 ? Vector3.right : new Vector3((float)(q.x / s), (float)(q.y / s), (float)(q.z / s));
-        }
-
         public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
         {
             Vector3 from = fromDirection.normalized;
@@ -569,8 +480,6 @@ namespace UnityEngine
             return (float)(2.0 * System.Math.Atan2(v, System.Math.Abs((double)d.w)) * 180.0 / System.Math.PI);
         }
 
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
-
         public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
         {
             double dot = (double)a.x * b.x + (double)a.y * b.y + (double)a.z * b.z + (double)a.w * b.w;
@@ -601,15 +510,6 @@ namespace UnityEngine
                 (float)(wa * a.w + wb * b.w)));
         }
 
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-
-        public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            float wb = Dot(a, b) < 0f ? -t : t;
-            float wa = 1f - t;
-            return Normalize(new Quaternion(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w));
-        }
-
         public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
         {
             float angle = Angle(from, to);
@@ -620,13 +520,8 @@ namespace UnityEngine
             return SlerpUnclamped(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
         }
 
-        public override string ToString() => ToString("F1");
+        public override string ToString() => "(" + x.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + ", " + y.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + ", " + z.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + ", " + w.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + ")";
 
-        public string ToString(string format)
-        {
-            System.IFormatProvider c = System.Globalization.CultureInfo.InvariantCulture;
-            return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ", " + z.ToString(format, c) + ", " + w.ToString(format, c) + ")";
-        }
     }
 
     public struct Color : System.IEquatable<Color>
@@ -654,22 +549,10 @@ namespace UnityEngine
 
         public static Color red => new Color(1f, 0f, 0f, 1f);
         public static Color green => new Color(0f, 1f, 0f, 1f);
-        public static Color blue => new Color(0f, 0f, 1f, 1f);
         public static Color white => new Color(1f, 1f, 1f, 1f);
-        public static Color black => new Color(0f, 0f, 0f, 1f);
         public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f, 1f);
-        public static Color cyan => new Color(0f, 1f, 1f, 1f);
         public static Color magenta => new Color(1f, 0f, 1f, 1f);
         public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
-        public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1f);
-        public static Color clear => new Color(0f, 0f, 0f, 0f);
-
-        public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
-        public static Color operator -(Color x, Color y) => new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
-        public static Color operator *(Color x, Color y) => new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a);
-        public static Color operator *(Color x, float d) => new Color(x.r * d, x.g * d, x.b * d, x.a * d);
-        public static Color operator *(float d, Color x) => new Color(x.r * d, x.g * d, x.b * d, x.a * d);
-        public static Color operator /(Color x, float d) => new Color(x.r / d, x.g / d, x.b / d, x.a / d);
 
         public static bool operator ==(Color x, Color y)
         {
@@ -678,12 +561,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Color x, Color y) => !(x == y);
-
-        public static Color Lerp(Color x, Color y, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-        }
 
         public bool Equals(Color other) => r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a);
         public override bool Equals(object other) => other is Color c && Equals(c);
