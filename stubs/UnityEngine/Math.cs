@@ -18,73 +18,7 @@ namespace UnityEngine
         public static int Min(int a, int b) => a < b ? a : b;
         public static int Max(int a, int b) => a > b ? a : b;
 
-        public static float Min(params float[] values)
-        {
-            if (values == null || values.Length == 0)
-            {
-                return 0f;
-            }
-            float m = values[0];
-            for (int i = 1; i < values.Length; i++)
-            {
-                if (values[i] < m)
-                {
-                    m = values[i];
-                }
-            }
-            return m;
-        }
-
-        public static float Max(params float[] values)
-        {
-            if (values == null || values.Length == 0)
-            {
-                return 0f;
-            }
-            float m = values[0];
-            for (int i = 1; i < values.Length; i++)
-            {
-                if (values[i] > m)
-                {
-                    m = values[i];
-                }
-            }
-            return m;
-        }
-
-        public static int Min(params int[] values)
-        {
-            if (values == null || values.Length == 0)
-            {
-                return 0;
-            }
-            int m = values[0];
-            for (int i = 1; i < values.Length; i++)
-            {
-                if (values[i] < m)
-                {
-                    m = values[i];
-                }
-            }
-            return m;
-        }
-
-        public static int Max(params int[] values)
-        {
-            if (values == null || values.Length == 0)
-            {
-                return 0;
-            }
-            int m = values[0];
-            for (int i = 1; i < values.Length; i++)
-            {
-                if (values[i] > m)
-                {
-                    m = values[i];
-                }
-            }
-            return m;
-        }
+        public static float Max(params float[] values) => System.Linq.Enumerable.Max(values);
 
         public static float Abs(float f) => System.Math.Abs(f);
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
