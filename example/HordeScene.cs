@@ -16,6 +16,7 @@ public static partial class Scenes
         Host.Set(Add<LevelAnalytics>("LevelAnalytics"), "levelName", "Horde");
         Add<ABTest_HordeModeEventRecorder>("HordeModeEventRecorder");
         Add<PointSystemManager>("PointSystemManager");
+        Add<SendToGoogle>("SendToGoogle");
         Add<OffScreenIndicator>("OffScreenIndicator");
 
         Transform canvas = Make("Canvas").transform;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -65,6 +66,8 @@ public static partial class Scenes
             {
                 stats[i] = Make(name + i, foes.transform, new Vector3(i * 2f, 1f, z += 5f)).AddComponent<Stats>();
                 stats[i].maxHealth = 100f;
+                Host.Set(stats[i], "events", new Stats.Events { onDamageTaken = new UnityEvent(), onNoMoreHealth = new UnityEvent() });
+                Host.Listen(stats[i].onNoMoreHealth, stats[i], s => Object.Destroy(s.gameObject));
             }
             return stats;
         }

@@ -35,12 +35,12 @@ public static partial class Scenes
         }
         GameObject[] Objs(string name) => new[] { Make(name + "Marker"), Make(name + "Barrier") };
         int placed = 0;
-        Stats[] Enemies(string name, int count, float health)
+        Stats[] Enemies(float health, params string[] names)
         {
-            var enemies = new Stats[count];
-            for (int i = 0; i < count; i++)
+            var enemies = new Stats[names.Length];
+            for (int i = 0; i < names.Length; i++)
             {
-                enemies[i] = Make(name + (i + 1), null, new Vector3(10f, 0f, 5f * ++placed)).AddComponent<Stats>();
+                enemies[i] = Make(names[i], null, new Vector3(10f, 0f, 5f * ++placed)).AddComponent<Stats>();
                 enemies[i].maxHealth = health;
             }
             return enemies;
@@ -71,13 +71,13 @@ public static partial class Scenes
 
         m.ShootTutorial = Prompts("Shoot", "Shoot the enemy");
         m.ShootTutorialObjs = Objs("Shoot");
-        m.enemies = Enemies("Enemy", 1, 100f);
+        m.enemies = Enemies(100f, "Enemy1");
         m.MoveToTutorial = Prompts("MoveTo", "Walk to the marker");
         m.MoveToTutorialObjs = Objs("MoveTo");
         m.MoveToTutorialTrigger = Trigger(1);
         m.ShootTutorial2 = Prompts("Shoot2", "Shoot both enemies");
         m.ShootTutorialObjs2 = Objs("Shoot2");
-        m.enemies2 = Enemies("Enemy", 2, 100f);
+        m.enemies2 = Enemies(100f, "Enemy2", "Enemy3");
         m.UnlockTutorial = Prompts("Unlock", "Shoot the locks");
         m.Unlockanim = Add<Animation>("Gate");
         m.Unlockanim.clip = "Unlock";
@@ -87,7 +87,7 @@ public static partial class Scenes
         m.MoveToTutorialTrigger2 = Trigger(2);
         m.ShootTutorialHealth = Prompts("ShootHealth", "Shoot the enemies");
         m.ShootTutorialObjsHealth = Objs("ShootHealth");
-        m.enemiesHealth = Enemies("Enemy", 2, 100f);
+        m.enemiesHealth = Enemies(100f, "Enemy4", "Enemy5");
         m.pickupSuit = new Stats[0];
         m.PickupSuitTutorial = Prompts("PickupSuit", "Pick up the suit");
         m.PickupSuitObjs = Objs("PickupSuit");
@@ -101,13 +101,13 @@ public static partial class Scenes
         m.MoveToTutorialTrigger3 = Trigger(3);
         m.ShootTutorial3 = Prompts("Shoot3", "Shoot all the enemies");
         m.ShootTutorialObjs3 = Objs("Shoot3");
-        m.enemies3 = Enemies("Enemy", 3, 100f);
+        m.enemies3 = Enemies(100f, "Enemy6", "Enemy7", "Enemy8");
         m.MoveToTutorial4 = Prompts("MoveTo4", "Find the boss");
         m.MoveToTutorialObjs4 = Objs("MoveTo4");
         m.MoveToTutorialTrigger4 = Trigger(4);
         m.ShootTutorialBoss = Prompts("ShootBoss", "Kill the boss");
         m.ShootTutorialObjsBoss = Objs("ShootBoss");
-        m.enemiesBoss = Enemies("Boss", 1, 500f);
+        m.enemiesBoss = Enemies(500f, "Boss");
         m.EndTutorialObj = Add<Image>("EndTutorial", hud);
     }
 }

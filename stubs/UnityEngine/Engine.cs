@@ -247,9 +247,6 @@ namespace UnityEngine
             keys.Clear();
             keys.UnionWith(pressed);
             pressed.Clear();
-            while (!Console.IsInputRedirected && Console.KeyAvailable)
-                if (Enum.TryParse(Console.ReadKey(true).Key.ToString(), out KeyCode key))
-                    keys.Add(key);
 
             foreach (Component c in pendingStart.ToArray())
             {
