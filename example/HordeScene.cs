@@ -16,7 +16,8 @@ public static partial class Scenes
         Host.Set(Add<LevelAnalytics>("LevelAnalytics"), "levelName", "Horde");
         Add<ABTest_HordeModeEventRecorder>("HordeModeEventRecorder");
         Add<PointSystemManager>("PointSystemManager");
-        Add<SendToGoogle>("SendToGoogle");
+        Host.Set(Add<SendLog>("SendLog"), "postDataURL", "http://127.0.0.1:8080/log", "log", "Horde started");
+        Host.Set(Add<SendToGoogle>("SendToGoogle"), "BASE_URL", "http://127.0.0.1:8080/form");
         Add<OffScreenIndicator>("OffScreenIndicator");
 
         Transform canvas = Make("Canvas").transform;

@@ -67,6 +67,19 @@ public static class Program
                     ?? throw new MissingMethodException(words[2] + " has no public method " + words[3] + " taking " + given.Length + " values");
                 method.Invoke(target, method.GetParameters().Select((p, i) => Value(given[i], p.ParameterType)).ToArray());
                 break;
+            case "show":
+                GameObject go = Find(words[1]);
+                if (words.Length > 2)
+                {
+                    Component shownPart = Part(words[1], words[2]);
+                    Debug.LogFormat("{0} {1}: {2}", go.name, words[2], string.Join(", ", Members(shownPart.GetType()).Select(m => m.Name + " "
+                        + Describe(m is FieldInfo f ? f.GetValue(shownPart) : ((PropertyInfo)m).GetValue(shownPart)))));
+                }
+                else
+                    Debug.LogFormat("{0} at {1} turned {2}, children {3}, components {4}", go.name, go.transform.position, go.transform.eulerAngles,
+                        Describe(go.transform.Cast<Transform>().Select(c => c.gameObject)),
+                        Describe(go.GetComponentsInChildren<Component>().Where(c => c.gameObject == go && !(c is Transform)).Select(c => c.GetType().Name)));
+                break;
             case "destroy":
                 UnityEngine.Object.Destroy(Find(words[1]));
                 break;
@@ -102,15 +115,32 @@ public static class Program
             ?? throw new ArgumentException(name + " has no " + type);
     }
 
-    static FieldInfo Field(Type type, string name)
+    static FieldInfo Field(Type type, string name) => Members(type).OfType<FieldInfo>().FirstOrDefault(f => f.Name == name);
+
+    static IEnumerable<MemberInfo> Members(Type type)
     {
-        for (; type != null; type = type.BaseType)
+        for (; type != typeof(Component); type = type.BaseType)
         {
-            FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (field != null && (field.IsPublic || field.IsDefined(typeof(SerializeField))))
-                return field;
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (field.IsPublic || field.IsDefined(typeof(SerializeField)))
+                    yield return field;
+            foreach (PropertyInfo property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                if (property.GetIndexParameters().Length == 0)
+                    yield return property;
         }
-        return null;
+    }
+
+    static string Describe(object value)
+    {
+        if (value is GameObject go)
+            return go ? go.name + (go.activeSelf ? "" : " (inactive)") : "none";
+        if (value is Material material)
+            return material.color.ToString();
+        if (value is UnityEngine.Object o)
+            return o ? o.name : "none";
+        if (value is System.Collections.IEnumerable items && !(value is string))
+            return "[" + string.Join(", ", items.Cast<object>().Select(Describe)) + "]";
+        return value == null ? "none" : Convert.ToString(value, CultureInfo.InvariantCulture);
     }
 
     static object Value(string text, Type type)

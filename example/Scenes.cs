@@ -10,6 +10,8 @@ public static partial class Scenes
         Host.Scene("Helicopter", Helicopter);
         Host.Scene("Tutorial", Tutorial);
         Host.Scene("Tutorial2", Tutorial2);
+        Host.Scene("Props", Props);
+        Host.Scene("Effects", Effects);
     }
 
     public static GameObject Make(string name, Transform parent = null, Vector3 position = default(Vector3))

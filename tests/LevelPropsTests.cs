@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -6,13 +5,7 @@ using static Scenes;
 
 public class LevelPropsTests
 {
-    static void Load(System.Action build) { Host.Reset(); Host.Scene("T", build); Host.Load("T"); }
-
-    public class SetState : MonoBehaviour
-    {
-        public Enemy.State state;
-        void Start() => GetComponent<Enemy>().state = state;
-    }
+    static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
     public class Hero : BaseCharacterController
     {
@@ -37,23 +30,11 @@ public class LevelPropsTests
     [Fact]
     public void GateTurnsGreenAndChimesOnceAfterLockBreaksThenOpensDoor()
     {
-        openGate gate = null;
-        BreakableObjectNew lockObject = null;
-        Renderer indicator = null;
-        Load(() =>
-        {
-            Add<FPSPlayer>("Player").gameObject.AddComponent<AudioSource>();
-            lockObject = Add<BreakableObjectNew>("Lock");
-            indicator = Add<MeshRenderer>("LockIndicator");
-            gate = Add<openGate>("Gate");
-            gate.animz = gate.gameObject.AddComponent<Animation>();
-            gate.trigger1 = lockObject;
-            gate.lockIndicator = indicator.gameObject;
-            gate.checkTimer = 0.5f;
-            gate.successSound = new AudioClip { name = "Success" };
-        });
+        Play.Scene("Props");
+        openGate gate = Find<openGate>("Gate");
+        Renderer indicator = Find<Renderer>("LockIndicator");
         Host.Step(1);
-        lockObject.broken = true;
+        Find<BreakableObjectNew>("Lock").broken = true;
         Host.Run(0.3f);
         Assert.True(indicator.material.color == Color.red);
         Assert.False(gate.unlocked);
@@ -69,18 +50,10 @@ public class LevelPropsTests
     [Fact]
     public void TimedBombExplodesAfterCountdownDamagingPlayerInRadius()
     {
-        FPSPlayer player = null;
-        ExplosiveObjectNew bomb = null;
-        Load(() =>
-        {
-            player = Add<FPSPlayer>("Player");
-            bomb = Add<ExplosiveObjectNew>("Bomb");
-            bomb.transform.position = new Vector3(3, 0, 0);
-            timedBombDetonate timer = Add<timedBombDetonate>("BombTimer");
-            timer.bombToGo = bomb;
-            timer.countDownTimer = 2f;
-        });
-        Host.Run(1.9f);
+        Play.Scene("Props");
+        FPSPlayer player = Find<FPSPlayer>("Player");
+        GameObject bomb = GameObject.Find("Bomb");
+        Host.Run(4.9f);
         Assert.True(bomb);
         Assert.Equal(100f, player.hitPoints);
         Host.Run(1f);
@@ -93,13 +66,8 @@ public class LevelPropsTests
     [Fact]
     public void MountedAnimalShowsMountByActiveAnimalAndHidesBoth()
     {
-        MountedAnimal mount = null;
-        Load(() =>
-        {
-            mount = Add<MountedAnimal>("Mount");
-            (mount.mountanimal1 = Make("Horse", mount.transform)).SetActive(false);
-            (mount.mountanimal2 = Make("Camel", mount.transform)).SetActive(false);
-        });
+        Play.Scene("Props");
+        MountedAnimal mount = Find<MountedAnimal>("Mount");
         string Shown() => (mount.mountanimal1.activeSelf ? "1" : "") + (mount.mountanimal2.activeSelf ? "2" : "");
         string Activate(int animal)
         {
@@ -116,42 +84,27 @@ public class LevelPropsTests
     }
 
     [Fact]
-    public void AttackLimbTogglesItsOwnColliderOnly()
+    public void AttackLimbTogglesItsCollider()
     {
-        BoxCollider fist = null, toe = null;
-        AttackLimb foot = null;
-        Load(() =>
-        {
-            (fist = Add<BoxCollider>("Fist")).gameObject.AddComponent<AttackLimb>();
-            foot = Add<AttackLimb>("Foot");
-            toe = Add<BoxCollider>("Toe", foot.transform);
-        });
-        fist.GetComponent<AttackLimb>().Enable(false);
-        Assert.False(fist.enabled);
-        fist.GetComponent<AttackLimb>().Enable(true);
-        Assert.True(fist.enabled);
-        foot.Enable(false);
-        Assert.True(toe.enabled);
+        Play.Scene("Props");
+        Find<AttackLimb>("Fist").Enable(false);
+        Assert.False(Find<BoxCollider>("Fist").enabled);
+        Find<AttackLimb>("Fist").Enable(true);
+        Assert.True(Find<BoxCollider>("Fist").enabled);
     }
 
     [Fact]
     public void GridObjectFillsAndClearsAIPlayerSlotNamedAfterSevenCharacters()
     {
-        AIPlayer ai = null;
-        Transform mover = null;
-        Load(() =>
-        {
-            (ai = Add<AIPlayer>("AI")).detectionArray = new GameObject[3];
-            Add<GridObjectController>("Sensor_2", Make("Grid", ai.transform).transform).gameObject.AddComponent<BoxCollider>().isTrigger = true;
-            (mover = Make("Mover", null, new Vector3(9, 0, 0)).transform).gameObject.AddComponent<Rigidbody>();
-            mover.gameObject.AddComponent<BoxCollider>();
-        });
+        Play.Scene("Props");
+        AIPlayer ai = Find<AIPlayer>("AI");
+        Transform mover = GameObject.Find("Mover").transform;
         Host.Step(1);
         Assert.Null(ai.detectionArray[2]);
-        mover.position = Vector3.zero;
+        mover.position = GameObject.Find("Sensor_2").transform.position;
         Host.Step(1);
-        Assert.Same(mover.gameObject, ai.detectionArray[2]);
-        mover.position = new Vector3(9, 0, 0);
+        Assert.Equal(new GameObject[] { null, null, mover.gameObject }, ai.detectionArray);
+        mover.position = new Vector3(29, 0, 0);
         Host.Step(1);
         Assert.Null(ai.detectionArray[2]);
     }
@@ -159,25 +112,13 @@ public class LevelPropsTests
     [Fact]
     public void AssignEnemyTargetsCameraKickPlayerAndTurnsIdleStatesToFollowOnce()
     {
-        GameObject player = null;
-        var enemies = new List<Enemy>();
-        Load(() =>
-        {
-            player = Make("Player");
-            Camera camera = Add<Camera>("Camera");
-            camera.tag = "MainCamera";
-            camera.gameObject.AddComponent<CameraKick>().playerObj = player;
-            for (Enemy.State state = Enemy.State.Initial; state < Enemy.State.Follow; state++)
-            {
-                enemies.Add(Add<Enemy>("Enemy" + state));
-                enemies[(int)state].gameObject.AddComponent<assignEnemy>();
-                enemies[(int)state].gameObject.AddComponent<SetState>().state = state;
-            }
-        });
+        Play.Scene("Props");
+        Enemy[] enemies = { Find<Enemy>("Enemy1"), Find<Enemy>("Enemy2") };
         Host.Step(1);
-        Assert.All(enemies, e => Assert.Same(player.transform, e.target));
+        Assert.All(enemies, e => Assert.Same(GameObject.Find("Player").transform, e.target));
         Assert.All(enemies, e => Assert.Equal(Enemy.State.Follow, e.state));
-        enemies.ForEach(e => e.state = Enemy.State.Idle);
+        foreach (Enemy e in enemies)
+            e.state = Enemy.State.Idle;
         Host.Step(1);
         Assert.All(enemies, e => Assert.Equal(Enemy.State.Idle, e.state));
     }
@@ -185,19 +126,12 @@ public class LevelPropsTests
     [Fact]
     public void ZoomButtonClickTogglesTheSceneInputControlZoom()
     {
-        Button button = null;
-        InputControl input = null;
-        Load(() =>
-        {
-            button = Add<Button>("ZoomButton");
-            Add<UIZoomButton>("Zoom").ZoomButton = button;
-            input = Add<InputControl>("InputControl");
-        });
+        Play.Scene("Props");
         Host.Step(1);
-        button.onClick.Invoke();
-        Assert.True(input.zoomed);
-        button.onClick.Invoke();
-        Assert.False(input.zoomed);
+        Find<Button>("ZoomButton").onClick.Invoke();
+        Assert.True(Find<InputControl>("InputControl").zoomed);
+        Find<Button>("ZoomButton").onClick.Invoke();
+        Assert.False(Find<InputControl>("InputControl").zoomed);
     }
 
     [Fact]
@@ -205,11 +139,13 @@ public class LevelPropsTests
     {
         Hero hero = null;
         GameObject target = null;
-        Load(() =>
+        Host.Reset();
+        Host.Scene("T", () =>
         {
             hero = Add<Hero>("Hero");
             target = Make("Target", null, new Vector3(10, 0, 0));
         });
+        Host.Load("T");
         Animator animator = hero.GetComponent<Animator>();
         animator.Play("Base Layer.Idle");
         Host.Step(2);

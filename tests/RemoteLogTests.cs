@@ -33,13 +33,9 @@ public class RemoteLogTests : IDisposable
                 context.Response.Close();
             }
         }) { IsBackground = true }.Start();
-        Host.Reset();
-        Host.Scene("Remote", () =>
-        {
-            Host.Set(Scenes.Add<SendLog>("SendLog"), "postDataURL", url + "log", "log", "died at wave 3");
-            Host.Set(Scenes.Add<SendToGoogle>("SendToGoogle"), "BASE_URL", url + "form");
-        });
-        Host.Load("Remote");
+        Play.Scene("Horde");
+        Host.Set(UnityEngine.Object.FindObjectOfType<SendLog>(), "postDataURL", url + "log");
+        Host.Set(SendToGoogle.Instance, "BASE_URL", url + "form");
     }
 
     public void Dispose() => http.Close();
@@ -50,7 +46,7 @@ public class RemoteLogTests : IDisposable
     public void SendLogPostsItsLogAndLogsTheReplyOrTheError()
     {
         Host.Step(2);
-        Assert.Matches(@"^/log\?var=\S+ action=died\+at\+wave\+3$", Assert.Single(got));
+        Assert.Matches(@"^/log\?var=\S+ action=Horde\+started$", Assert.Single(got));
         Assert.True(Play.Logged("saved"));
 
         http.Close();

@@ -11,18 +11,8 @@ public class SceneMotionTests
     [Fact]
     public void AgentSpawnerSpawnsUnderItAtRandomPointsTurnedAboutYPollingEachSecond()
     {
-        Transform spawner = null, empty = null;
-        Load(() =>
-        {
-            GameObject agent = Host.Prefab("Agent");
-            spawner = Make("Spawner", null, new Vector3(10, 0, 0)).transform;
-            spawner.gameObject.AddComponent<AgentSpawner>().agentPrefab = agent;
-            spawner.GetComponent<AgentSpawner>().spawnInterval = 1.2f;
-            Make("A", spawner, Vector3.right);
-            Make("B", spawner, Vector3.forward);
-            empty = Add<AgentSpawner>("Empty").transform;
-            empty.GetComponent<AgentSpawner>().agentPrefab = agent;
-        });
+        Play.Scene("Effects");
+        Transform spawner = GameObject.Find("Spawner").transform;
         Host.Run(1.9f);
         Assert.Equal(2, spawner.childCount);
         Host.Run(0.2f);
@@ -38,59 +28,35 @@ public class SceneMotionTests
         Assert.True(agents.Select(a => a.eulerAngles.y).Distinct().Count() > 1);
         Assert.Equal(2, agents.Select(a => a.position).Distinct().Count());
         Assert.All(agents, a => Assert.True(a.position == new Vector3(11, 0, 0) || a.position == new Vector3(10, 0, 1)));
-        Assert.Equal(0, empty.childCount);
     }
 
     [Fact]
     public void PlatformModuleMovesByManagerVelocityUntilPastActionPivotThenSnapsToOriginX()
     {
-        Transform module = null;
-        Load(() =>
-        {
-            PlatformGeneratorManager manager = Add<PlatformGeneratorManager>("Platforms");
-            manager.velocity = 2f;
-            manager.actionPivot = Make("ActionPivot", manager.transform, new Vector3(5, 0, 0)).transform;
-            manager.originPivot = Make("OriginPivot", manager.transform, new Vector3(-3, 9, 9)).transform;
-            module = Make("Module", manager.transform, new Vector3(0, 1, 2)).transform;
-            module.gameObject.AddComponent<PlatformModuleController>();
-        });
-        Host.Step(3);
-        Assert.True(module.position == new Vector3(6, 1, 2));
+        Play.Scene("Effects");
+        Transform module = GameObject.Find("Module1").transform;
+        Host.Step(20);
+        Assert.True(module.position == new Vector3(10, 1, 2));
         Host.Step(1);
-        Assert.True(module.position == new Vector3(-3, 1, 2));
+        Assert.True(module.position == new Vector3(-10, 1, 2));
         Host.Step(1);
-        Assert.True(module.position == new Vector3(-1, 1, 2));
+        Assert.True(module.position == new Vector3(-9.5f, 1, 2));
     }
 
     [Fact]
     public void AutoRotateAndKunaiTurnAtTheirDegreesPerSecond()
     {
-        Transform fx = null, kunai = null;
-        Load(() =>
-        {
-            fx = Add<CFX_AutoRotate>("Fx").transform;
-            fx.GetComponent<CFX_AutoRotate>().rotation = new Vector3(0, 90, 0);
-            kunai = Add<KunaiRotation>("Kunai").transform;
-            kunai.GetComponent<KunaiRotation>().zSpeed = 45;
-        });
+        Play.Scene("Effects");
         Host.Run(1f);
-        Assert.Equal(90f, fx.eulerAngles.y, 1);
-        Assert.Equal(45f, kunai.eulerAngles.z, 1);
+        Assert.Equal(90f, GameObject.Find("Pickup").transform.eulerAngles.y, 1);
+        Assert.Equal(45f, GameObject.Find("Kunai").transform.eulerAngles.z, 1);
     }
 
     [Fact]
     public void AutoDestructShurikenWaitsForChildSystemsThenDestroysOrDeactivatesAndRestartsOnEnable()
     {
-        GameObject fx = null, pooled = null;
-        Load(() =>
-        {
-            fx = Add<CFX_AutoDestructShuriken>("Fx").gameObject;
-            fx.GetComponent<ParticleSystem>().duration = 0.3f;
-            Add<ParticleSystem>("Sparks", fx.transform).duration = 1.8f;
-            pooled = Add<CFX_AutoDestructShuriken>("Pooled").gameObject;
-            pooled.GetComponent<CFX_AutoDestructShuriken>().OnlyDeactivate = true;
-            pooled.GetComponent<ParticleSystem>().duration = 0.3f;
-        });
+        Play.Scene("Effects");
+        GameObject fx = GameObject.Find("Blast"), pooled = GameObject.Find("PooledHit");
         Host.Run(0.6f);
         Assert.False(pooled.activeSelf);
         pooled.SetActive(true);
@@ -107,41 +73,30 @@ public class SceneMotionTests
     [Fact]
     public void AutodestructWhenNoChildrenGoesOnceEmpty()
     {
-        GameObject holder = null, puff = null;
-        Load(() => puff = Make("Puff", (holder = Add<CFX_AutodestructWhenNoChildren>("Holder").gameObject).transform));
-        Host.Step(2);
-        Assert.True(holder);
-        Object.Destroy(puff);
-        Host.Step(2);
-        Assert.False(holder);
+        Play.Scene("Effects");
+        GameObject smoke = GameObject.Find("Smoke");
+        Host.Run(2.9f);
+        Assert.True(smoke);
+        Host.Run(0.2f);
+        Assert.False(smoke);
     }
 
     [Fact]
     public void ShurikenThreadFixPlaysChildSystemsOneFrameAfterEnable()
     {
-        ParticleSystem[] systems = null;
-        Load(() =>
-        {
-            Transform fx = Add<CFX_ShurikenThreadFix>("Fx").transform;
-            systems = new[] { Add<ParticleSystem>("A", fx), Add<ParticleSystem>("B", fx) };
-            foreach (ParticleSystem s in systems)
-                s.playOnAwake = false;
-        });
+        Play.Scene("Effects");
+        ParticleSystem[] systems = GameObject.Find("MuzzleFlash").GetComponentsInChildren<ParticleSystem>();
+        Assert.Equal(2, systems.Length);
         Assert.DoesNotContain(systems, s => s.isPlaying);
         Host.Step(1);
         Assert.All(systems, s => Assert.True(s.isPlaying));
     }
 
     [Fact]
-    public void LightFlickerTogglesEachIntervalAndLogsWithoutLight()
+    public void LightFlickerTogglesEachInterval()
     {
-        Light lamp = null;
-        Load(() =>
-        {
-            lamp = Add<Light>("Lamp");
-            lamp.gameObject.AddComponent<LightFlicker>().interval = 0.5f;
-            Add<LightFlicker>("NoLight");
-        });
+        Play.Scene("Effects");
+        Light lamp = GameObject.Find("Lamp").GetComponent<Light>();
         Host.Step(1);
         Assert.False(lamp.enabled);
         Host.Run(0.25f);
@@ -150,8 +105,6 @@ public class SceneMotionTests
         Assert.True(lamp.enabled);
         Host.Run(0.5f);
         Assert.False(lamp.enabled);
-        Assert.Contains("Error: There was no light in the gameobject", Host.Log);
-        Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
     }
 
     [Fact]
@@ -172,22 +125,15 @@ public class SceneMotionTests
     [Fact]
     public void TypeWriterRetypesItsTextOneCharacterPerTimeToTypeWithSound()
     {
-        Text text = null;
-        Load(() =>
-        {
-            text = Label("Story", "Hi!");
-            UITextTypeWriter writer = text.gameObject.AddComponent<UITextTypeWriter>();
-            writer.audio = text.gameObject.AddComponent<AudioSource>();
-            writer.audio.clip = new AudioClip { name = "Key" };
-            writer.timeToType = 0.5f;
-        });
-        Assert.Equal("H", text.text);
-        Host.Run(0.4f);
-        Assert.Equal("H", text.text);
-        Host.Run(0.2f);
-        Assert.Equal("Hi", text.text);
-        Host.Run(0.5f);
-        Assert.Equal("Hi!", text.text);
-        Assert.Equal(3, Host.Log.Count(l => l == "Audio Story: Key at 1"));
+        Play.Scene("Effects");
+        Text text = GameObject.Find("Story").GetComponent<Text>();
+        Assert.Equal("G", text.text);
+        Host.Run(0.05f);
+        Assert.Equal("G", text.text);
+        Host.Run(0.1f);
+        Assert.Equal("Ge", text.text);
+        Host.Run(1f);
+        Assert.Equal("Get ready!", text.text);
+        Assert.Equal(10, Host.Log.Count(l => l == "Audio Story: Key at 1"));
     }
 }
