@@ -7,13 +7,10 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-        public Material() { }
-        public Material(Material source) { name = source.name; color = source.color; }
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material[] materials = new Material[0];
 
         public Material material
@@ -48,7 +45,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool isPlaying { get; private set; }
 
         public void Play() => Sound(clip, volume);
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) => Sound(clip, volumeScale);
@@ -60,7 +56,6 @@ namespace UnityEngine
                 Debug.LogWarning("Can not play a disabled audio source");
                 return;
             }
-            isPlaying = true;
             Debug.LogFormat("Audio {0}: {1} at {2}", name, sound ? sound.name : "no clip", level);
         }
     }
@@ -89,8 +84,6 @@ namespace UnityEngine
                     child.Play(false);
         }
 
-        public void Stop() => playing = false;
-
         public bool IsAlive(bool withChildren = true) => withChildren ? GetComponentsInChildren<ParticleSystem>().Any(p => p.isPlaying) : isPlaying;
     }
 
@@ -102,7 +95,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         [System.NonSerialized] readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        [System.NonSerialized] readonly HashSet<string> triggers = new HashSet<string>();
         int state;
         public Vector3 lookAtPosition;
         public float lookAtWeight;
@@ -122,17 +114,15 @@ namespace UnityEngine
         public void Play(string stateName) => state = StringToHash(stateName);
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
-        public void SetTrigger(string name) => triggers.Add(name);
-        public bool GetBool(string name) => triggers.Contains(name);
+        public void SetTrigger(string name) { }
         public void SetLookAtPosition(Vector3 lookAtPosition) => this.lookAtPosition = lookAtPosition;
         public void SetLookAtWeight(float weight) => lookAtWeight = weight;
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1 }
 
     public class AnimationState
     {
-        public string name;
         public WrapMode wrapMode;
     }
 
@@ -140,14 +130,13 @@ namespace UnityEngine
     {
         public string clip = "Take 001";
         [System.NonSerialized] readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        public bool isPlaying { get; private set; }
 
         public AnimationState this[string name]
         {
             get
             {
                 if (!states.ContainsKey(name))
-                    states[name] = new AnimationState { name = name };
+                    states[name] = new AnimationState();
                 return states[name];
             }
         }
@@ -156,7 +145,6 @@ namespace UnityEngine
 
         public bool Play(string animation)
         {
-            isPlaying = true;
             Debug.LogFormat("Animation {0}: {1} ({2})", name, animation, this[animation].wrapMode);
             return true;
         }

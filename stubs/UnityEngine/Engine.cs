@@ -179,7 +179,7 @@ namespace UnityEngine
                     continue;
                 }
                 object current = c.stack.Peek().Current;
-                if (current is IEnumerator nested && !(current is CustomYieldInstruction))
+                if (current is IEnumerator nested)
                 {
                     c.stack.Push(nested);
                     continue;

@@ -3,22 +3,15 @@ namespace UnityEngine
 {
     public enum Space
     {
-        World,
         Self
     }
 
     public static class Mathf
     {
         public const float PI = (float)System.Math.PI;
-        public const float Deg2Rad = PI / 180f;
-        public const float Rad2Deg = 180f / PI;
 
         public static float Min(float a, float b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
-        public static int Min(int a, int b) => a < b ? a : b;
-        public static int Max(int a, int b) => a > b ? a : b;
-
-        public static float Max(params float[] values) => System.Linq.Enumerable.Max(values);
 
         public static float Abs(float f) => System.Math.Abs(f);
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
@@ -48,7 +41,6 @@ namespace UnityEngine
         public static float Cos(float f) => (float)System.Math.Cos(f);
         public static float Tan(float f) => (float)System.Math.Tan(f);
         public static float Atan(float f) => (float)System.Math.Atan(f);
-        public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
         public static int RoundToInt(float f) => (int)System.Math.Round(f, System.MidpointRounding.ToEven);
 
     }
@@ -64,13 +56,6 @@ namespace UnityEngine
             this.x = x;
             this.y = y;
             this.z = z;
-        }
-
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            z = 0f;
         }
 
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
@@ -99,15 +84,12 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
         public bool Equals(Vector3 other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z);
-        public override bool Equals(object other) => other is Vector3 v && Equals(v);
         public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
@@ -160,7 +142,7 @@ namespace UnityEngine
 
     }
 
-    public struct Quaternion : System.IEquatable<Quaternion>
+    public struct Quaternion
     {
         public float x;
         public float y;
@@ -177,18 +159,7 @@ namespace UnityEngine
 
         public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
-        public Vector3 eulerAngles
-        {
-            get => ToEuler(this);
-            set => this = Euler(value);
-        }
-
-        public Quaternion normalized => Normalize(this);
-
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
+        public Vector3 eulerAngles => ToEuler(this);
 
         public static Quaternion Normalize(Quaternion q)
         {
@@ -223,10 +194,6 @@ namespace UnityEngine
 
         public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
         public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-
-        public bool Equals(Quaternion other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
-        public override bool Equals(object other) => other is Quaternion q && Equals(q);
-        public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
 
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
@@ -454,8 +421,6 @@ namespace UnityEngine
             return SlerpUnclamped(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
         }
 
-        public override string ToString() => "(" + x.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + ", " + y.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + ", " + z.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + ", " + w.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + ")";
-
     }
 
     public struct Color : System.IEquatable<Color>
@@ -471,14 +436,6 @@ namespace UnityEngine
             this.g = g;
             this.b = b;
             this.a = a;
-        }
-
-        public Color(float r, float g, float b)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            a = 1f;
         }
 
         public static Color red => new Color(1f, 0f, 0f, 1f);
@@ -497,8 +454,6 @@ namespace UnityEngine
         public static bool operator !=(Color x, Color y) => !(x == y);
 
         public bool Equals(Color other) => r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a);
-        public override bool Equals(object other) => other is Color c && Equals(c);
-        public override int GetHashCode() => r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1);
 
         public override string ToString()
         {
@@ -507,7 +462,7 @@ namespace UnityEngine
         }
     }
 
-    public struct Color32 : System.IEquatable<Color32>
+    public struct Color32
     {
         public byte r;
         public byte g;
@@ -523,15 +478,6 @@ namespace UnityEngine
         }
 
         public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-
-        public static implicit operator Color32(Color c) => new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-
-        private static byte ToByte(float f) => (byte)System.Math.Round(Mathf.Clamp01(f) * 255f);
-
-        public bool Equals(Color32 other) => r == other.r && g == other.g && b == other.b && a == other.a;
-        public override bool Equals(object other) => other is Color32 c && Equals(c);
-        public override int GetHashCode() => (r << 24) | (g << 16) | (b << 8) | a;
-        public override string ToString() => "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
     }
 
     public static class Random
@@ -560,12 +506,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         private int mask;
-
-        public int value
-        {
-            get => mask;
-            set => mask = value;
-        }
 
         public static implicit operator int(LayerMask mask) => mask.mask;
 

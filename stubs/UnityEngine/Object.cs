@@ -23,7 +23,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object other) => other is Object o ? ReferenceEquals(this, o) : other == null && destroyed;
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        public override string ToString() => name + " (" + GetType().Name + ")";
 
         public static T Instantiate<T>(T original) where T : Object => Engine.Instantiate(original, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Instantiate(original, position, rotation);
@@ -44,7 +43,6 @@ namespace UnityEngine
         public Transform transform { get; internal set; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
 
         internal GameObject(string name, bool prefab)
@@ -77,20 +75,20 @@ namespace UnityEngine
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             var found = new List<T>();
-            Collect(found, includeInactive);
+            Collect(found);
             return found.ToArray();
         }
 
-        void Collect<T>(List<T> found, bool includeInactive)
+        void Collect<T>(List<T> found)
         {
-            if (!includeInactive && !activeInHierarchy)
+            if (!activeInHierarchy)
                 return;
             found.AddRange(Components<T>());
             foreach (Transform child in transform)
-                child.gameObject.Collect(found, includeInactive);
+                child.gameObject.Collect(found);
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -140,9 +138,7 @@ namespace UnityEngine
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
         public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, options);
         internal virtual bool Enabled => true;
     }
@@ -188,7 +184,6 @@ namespace UnityEngine
 
         public void StopCoroutine(string methodName) => Engine.coroutines.ForEach(c => c.stopped |= c.owner == (object)this && c.methodName == methodName);
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
-        public void StopAllCoroutines() => Engine.coroutines.ForEach(c => c.stopped |= c.owner == (object)this);
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time });
     }
 
@@ -216,11 +211,8 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
     }
 }

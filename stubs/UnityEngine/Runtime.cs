@@ -52,8 +52,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Return = 13, Escape = 27, Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+        U = 117
     }
 
     public static class Input
@@ -61,11 +60,11 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => Engine.keys.Contains(key);
     }
 
-    public enum SystemLanguage { Arabic, Chinese, Dutch, English, French, German, Italian, Japanese, Korean, Polish, Portuguese, Russian, Spanish, Turkish, Unknown }
+    public enum SystemLanguage { Portuguese, Spanish, Russian, Unknown }
 
     public static class Application
     {
-        static readonly string[] codes = { "ar", "zh", "nl", "en", "fr", "de", "it", "ja", "ko", "pl", "pt", "ru", "es", "tr" };
+        static readonly string[] codes = { "pt", "es", "ru" };
         static readonly AssemblyName entry = (Assembly.GetEntryAssembly() ?? typeof(Application).Assembly).GetName();
 
         public static SystemLanguage systemLanguage

@@ -37,10 +37,8 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(lossyScale, point);
-        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
         public Vector3 InverseTransformPoint(Vector3 point)
         {
@@ -92,11 +90,7 @@ namespace UnityEngine
 
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
         {
-            Quaternion turn = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-                localRotation = localRotation * turn;
-            else
-                rotation = turn * rotation;
+            localRotation = localRotation * Quaternion.Euler(eulers);
         }
 
         public void Translate(Vector3 translation) => position += rotation * translation;
