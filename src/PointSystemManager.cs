@@ -28,7 +28,8 @@ public class PointSystemManager : MonoBehaviour
 
     void Update()
     {
-        levelTime += Time.deltaTime;
+        if (!levelEnd)
+            levelTime += Time.deltaTime;
     }
 
     public void SetTimeBonusPoints()

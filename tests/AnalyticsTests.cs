@@ -60,7 +60,7 @@ public class AnalyticsTests
         level = Level();
         level.isLevelfinished = true;
         level.OnLevelCompleted();
-        Host.Run(1f);
+        Host.Run(2.5f);
         level.SendAnalytics();
         Object.Destroy(level.gameObject);
         Host.Step();

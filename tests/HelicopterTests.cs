@@ -18,6 +18,7 @@ public class HelicopterTests
         Host.Run(13);
         var log = Host.Log.ToList();
         Assert.Equal(18, log.Skip(log.IndexOf("Helicopter state: ATTACK 1")).TakeWhile(l => l != "Helicopter state: ATTACK 0").Count(l => l.EndsWith("BulletExplosion at 1")));
+        Assert.Equal(3, log.Skip(log.IndexOf("Helicopter state: ATTACK 0", log.IndexOf("Helicopter state: ATTACK 1")) + 1).TakeWhile(l => !l.StartsWith("Helicopter state")).Count(l => l.EndsWith("BulletExplosion at 1")));
         Assert.Equal(new[] { "FLIGHT", "CHASE", "ATTACK 0" }, log.Where(l => l.StartsWith("Helicopter state")).Take(3).Select(l => l.Substring(18)));
         Assert.InRange(Object.FindObjectOfType<FPSPlayer>().hitPoints, 1, 99);
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));

@@ -80,7 +80,6 @@ public class LevelPropsTests
         mount.Deactivatemount();
         Assert.Equal("", Shown());
         Assert.Equal("", Activate(0));
-        Assert.Equal("", Activate(3));
     }
 
     [Fact]

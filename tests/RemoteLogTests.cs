@@ -56,18 +56,15 @@ public class RemoteLogTests : IDisposable
     }
 
     [Fact]
-    public void SetDataPostsTheTwentyFourEntries()
+    public void SetDataPostsTheTwentyFourEntriesInOrder()
     {
-        SendToGoogle.Instance.SetData("Horde", "95.5", "1", "2", "14", "9", "3", "420", "0.4", "30.2", "12.5",
-            "10;40", "(1, 0, 2)", "20.1", "8", "(3, 0, 1)", "(3, 0, 1);(5, 0, 2)", "4.5", "2.2", "map?x=1&y=2", "0.38");
-        string[] fields = Assert.Single(Forms()).Substring(6).Split('&');
-        Assert.Equal(24, fields.Length);
-        Assert.Equal("entry.643253983=" + Application.identifier, fields[0]);
-        Assert.Equal("entry.1536995864=" + Application.version, fields[1]);
-        Assert.Equal("entry.728566669=" + ReadLoadBVC.BVC, fields[2]);
-        Assert.Equal("entry.1891192937=Horde", fields[3]);
-        Assert.Equal("entry.1043418432=map%3Fx%3D1%26y%3D2", fields[22]);
-        Assert.Equal("entry.1856912743=0.38", fields[23]);
+        string[] ids = { "643253983", "1536995864", "728566669", "1891192937", "273792491", "940789225", "1285771376", "1112704049",
+            "751195323", "1485494873", "1709031375", "464646996", "1428747630", "48208257", "149706360", "1962661042", "260279047",
+            "1016256643", "611810427", "2089447108", "1097706292", "1118889163", "1043418432", "1856912743" };
+        string[] values = { Application.identifier, Application.version, ReadLoadBVC.BVC, "Horde", "95.5", "1", "2", "14", "9", "3", "420", "0.4",
+            "30.2", "12.5", "10;40", "(1, 0, 2)", "20.1", "8", "(3, 0, 1)", "(3, 0, 1);(5, 0, 2)", "4.5", "2.2", "map?x=1&y=2", "0.38" };
+        typeof(SendToGoogle).GetMethod("SetData").Invoke(SendToGoogle.Instance, values.Skip(3).ToArray<object>());
+        Assert.Equal(ids.Select((id, i) => "entry." + id + "=" + WebUtility.UrlEncode(values[i])), Assert.Single(Forms()).Substring(6).Split('&'));
     }
 
     [Fact]

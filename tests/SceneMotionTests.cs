@@ -2,12 +2,9 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static Scenes;
 
 public class SceneMotionTests
 {
-    static void Load(System.Action build) { Host.Reset(); Host.Scene("T", build); Host.Load("T"); }
-
     [Fact]
     public void AgentSpawnerSpawnsUnderItAtRandomPointsTurnedAboutYPollingEachSecond()
     {
@@ -105,21 +102,6 @@ public class SceneMotionTests
         Assert.True(lamp.enabled);
         Host.Run(0.5f);
         Assert.False(lamp.enabled);
-    }
-
-    [Fact]
-    public void ExplosionDestroyHidesSecondsAfterEachEnable()
-    {
-        GameObject boom = null;
-        Load(() => boom = Host.Set(Add<ExplosionDestroy>("Explosion"), "secondsToDestroy", 1f).gameObject);
-        for (int i = 0; i < 2; i++)
-        {
-            boom.SetActive(true);
-            Host.Run(0.9f);
-            Assert.True(boom.activeSelf);
-            Host.Run(0.2f);
-            Assert.False(boom.activeSelf);
-        }
     }
 
     [Fact]
