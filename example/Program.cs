@@ -78,7 +78,7 @@ public static class Program
                 else
                     Debug.LogFormat("{0} at {1} turned {2}, children {3}, components {4}", go.name, go.transform.position, go.transform.eulerAngles,
                         Describe(go.transform.Cast<Transform>().Select(c => c.gameObject)),
-                        Describe(go.GetComponentsInChildren<Component>().Where(c => c.gameObject == go && !(c is Transform)).Select(c => c.GetType().Name)));
+                        Describe(Components(go).Where(c => !(c is Transform)).Select(c => c.GetType().Name)));
                 break;
             case "destroy":
                 UnityEngine.Object.Destroy(Find(words[1]));
@@ -111,9 +111,11 @@ public static class Program
     static Component Part(string name, string type)
     {
         GameObject go = Find(name);
-        return go.GetComponentsInChildren<Component>().FirstOrDefault(c => c.gameObject == go && c.GetType().Name == type)
+        return Components(go).FirstOrDefault(c => c.GetType().Name == type)
             ?? throw new ArgumentException(name + " has no " + type);
     }
+
+    static IEnumerable<Component> Components(GameObject go) => go.GetComponentsInChildren<Component>().Where(c => c.gameObject == go);
 
     static FieldInfo Field(Type type, string name) => Members(type).OfType<FieldInfo>().FirstOrDefault(f => f.Name == name);
 

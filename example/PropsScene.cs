@@ -35,9 +35,7 @@ public static partial class Scenes
         ai.detectionArray = new GameObject[3];
         Transform grid = Make("Grid", ai.transform).transform;
         for (int i = 0; i < 3; i++)
-            Add<GridObjectController>("Sensor_" + i, grid).gameObject.AddComponent<BoxCollider>().isTrigger = true;
-        grid.GetChild(1).localPosition = new Vector3(0f, 0f, 3f);
-        grid.GetChild(2).localPosition = new Vector3(0f, 0f, 6f);
+            Make("Sensor_" + i, grid, new Vector3(0f, 0f, 3f * i)).AddComponent<GridObjectController>().gameObject.AddComponent<BoxCollider>().isTrigger = true;
         GameObject mover = Make("Mover", null, new Vector3(29f, 0f, 0f));
         mover.AddComponent<Rigidbody>();
         mover.AddComponent<BoxCollider>();
