@@ -21,7 +21,7 @@ public static partial class Scenes
         bullet.layer = 9;
         bullet.AddComponent<Rigidbody>();
         bullet.AddComponent<BoxCollider>().size = Vector3.one * 0.3f;
-        Host.Set(bullet.AddComponent<HelicopterBullet>(), "speed", 3000, "secondsForDestroy", 3, "damage", 5, "radiusForAreaDamage", 3, "areaDamage", 2);
+        Host.Set(bullet.AddComponent<HelicopterBullet>(), "speed", 50, "secondsForDestroy", 3, "damage", 5, "radiusForAreaDamage", 3, "areaDamage", 2);
         bullet.SetActive(false);
         GameObject explosion = Host.Prefab("Explosion");
         Host.Set(explosion.AddComponent<ExplosionDestroy>(), "secondsToDestroy", 1);

@@ -258,11 +258,14 @@ public class ABTest_HordeModeManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs whenever this object is destroyed. With level text "3" the event name is "Level3Not
-    /// Completed".
+    /// Runs when this object is destroyed before the last wave ends. With level text "3" the event
+    /// name is "Level3Not Completed".
     /// </summary>
     void OnDestroy()
     {
+        if (!isLevelTimeRunning)
+            return;
+
         // Analytics
         string LevelName = UIInformationManager.Instance.m_LevelText.text;
         string EventName = "Level" + LevelName + "Not Completed";

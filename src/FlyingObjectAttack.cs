@@ -160,7 +160,7 @@ public class FlyingObjectAttack : MonoBehaviour {
         // than maximumTurretRotation.
         finalDegrees = Mathf.Clamp(finalDegrees, minmumTurretRotation, maximumTurretRotation);
 
-        turrenGunTransform.localEulerAngles = new Vector3(finalDegrees, turrenGunTransform.localRotation.y, turrenGunTransform.localRotation.z);
+        turrenGunTransform.localEulerAngles = new Vector3(finalDegrees, turrenGunTransform.localEulerAngles.y, turrenGunTransform.localEulerAngles.z);
         Vector3 targetDirection = playerPosition - turrenGunTransform.position;
 
         Debug.DrawRay(turrenGunTransform.position, targetDirection * attackRange, Color.magenta);
@@ -234,7 +234,7 @@ public class FlyingObjectAttack : MonoBehaviour {
     /// </summary>
     public void Shoot2(){
 
-        turrenGunTransform.localEulerAngles = new Vector3(turretAngles, turrenGunTransform.rotation.y, turrenGunTransform.rotation.z);
+        turrenGunTransform.localEulerAngles = new Vector3(turretAngles, turrenGunTransform.localEulerAngles.y, turrenGunTransform.localEulerAngles.z);
 
         Debug.DrawRay(bulletInstantiationTransform.position, bulletInstantiationTransform.forward * attackRange, Color.yellow);
 

@@ -35,8 +35,8 @@ public class FlyingObjectDamaged : MonoBehaviour {
     }
 
     /// <summary>
-    /// The incoming damage is multiplied by damageValue. Health only drops while it is positive,
-    /// but each hit at or below zero sends DestroyVehicle again.
+    /// The incoming damage is multiplied by damageValue. Hits after health reached zero are
+    /// ignored, so DestroyVehicle is sent once.
     /// </summary>
     public void ApplyDamage(int damage){
 
@@ -44,6 +44,8 @@ public class FlyingObjectDamaged : MonoBehaviour {
         int totalDamage = (damage * damageValue);
         if (health > 0){
             health -= totalDamage;
+        }else{
+            return;
         }
 
         // Any running flash is stopped first, so rapid hits restart the red flash instead of

@@ -114,10 +114,15 @@ public class FlyingObjectStatesController : MonoBehaviour{
         }else if(distance <= attackRange && horizontalDistance > rangeToSearch && attackType == 0){
 
             if(flyingObjectAttack.AimToPlayer(player.position)){
+                if(!waitToSearch){
+                    StopCoroutine("WaitToSearch");
+                    ReturnWaypointsToParent();
+                    waitToSearch = true;
+                }
                 controllerStates = ControllerStates.ATTACK;
             }else{
                 // waitToSearch acts as a latch so only one WaitToSearch starts per lost sight. The
-                // ATTACK entry re-arms it.
+                // ATTACK entry, or the aim found again, re-arms it.
                 if(waitToSearch){
                     waitToSearch = false;
                     StartCoroutine("WaitToSearch");
@@ -146,7 +151,8 @@ public class FlyingObjectStatesController : MonoBehaviour{
                 isShooting = false;
 
                 if(startFlightState){
-                    StopCoroutine("StopAttacking");
+                    StopCoroutine("StartShooting");
+                    canShoot = true;
                     startFlightState = false;
 
                     StopCoroutine("WaitToChangeAttack");
@@ -164,7 +170,8 @@ public class FlyingObjectStatesController : MonoBehaviour{
                 isShooting = false;
 
                 if(startChaseState){
-                    StopCoroutine("StopAttacking");
+                    StopCoroutine("StartShooting");
+                    canShoot = true;
                     startChaseState = false;
 
                     StopCoroutine("WaitToChangeAttack");
@@ -222,7 +229,8 @@ public class FlyingObjectStatesController : MonoBehaviour{
                 isShooting = false;
 
                 if(startSearchState){
-                    StopCoroutine("StopAttacking");
+                    StopCoroutine("StartShooting");
+                    canShoot = true;
                     startSearchState = false;
 
                     StopCoroutine("WaitToChangeAttack");

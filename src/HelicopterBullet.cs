@@ -59,9 +59,8 @@ public class HelicopterBullet : MonoBehaviour{
     private void OnEnable(){
         StartCoroutine("DestroyBullet");
         startMoving = true;
-        // Scaling by Time.deltaTime makes launch speed depend on the frame rate at the moment of
-        // enabling.
-        GetComponent<Rigidbody>().velocity = transform.forward * speed * Time.deltaTime;
+        GetComponent<BoxCollider>().enabled = true;
+        GetComponent<Rigidbody>().velocity = transform.forward * speed;
     }
 
     private void CheckForAreaDamage(){
@@ -113,8 +112,8 @@ public class HelicopterBullet : MonoBehaviour{
 
             HitExplosion();
 
-            // Disabling the collider keeps the projectile from hitting more enemies. Nothing shown
-            // turns it back on when the pool reuses it.
+            // Disabling the collider keeps the projectile from hitting more enemies. OnEnable turns
+            // it back on when the pool reuses it.
             GetComponent<BoxCollider>().enabled = false;
         }
     }

@@ -18,14 +18,15 @@ public class Languages : MonoBehaviour
     public int selectedIndex;
 
     /// <summary>
-    /// Only one instance survives across scenes. Destroy is deferred, so a duplicate still runs the
-    /// rest of Awake and applies its own languageSelected.
+    /// Only one instance survives across scenes. A duplicate is destroyed and leaves the language
+    /// as it is.
     /// </summary>
     void Awake()
     {
         if (instance)
         {
             Destroy(this.gameObject);
+            return;
         }
         else
         {

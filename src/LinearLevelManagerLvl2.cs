@@ -179,7 +179,7 @@ public class LinearLevelManagerLvl2 : MonoBehaviour
     {
         foreach (Stats enemy in enemies)
         {
-            if (enemy != null || enemy.Health > 0)
+            if (enemy != null && enemy.Health > 0)
                 return false;
         }
         return true;
@@ -202,7 +202,7 @@ public class LinearLevelManagerLvl2 : MonoBehaviour
     {
         foreach (Stats enemy in enemies2)
         {
-            if (enemy != null || enemy.Health > 0)
+            if (enemy != null && enemy.Health > 0)
                 return false;
         }
         return true;
@@ -211,7 +211,7 @@ public class LinearLevelManagerLvl2 : MonoBehaviour
     {
         foreach (Stats enemy in enemies3)
         {
-            if (enemy != null || enemy.Health > 0)
+            if (enemy != null && enemy.Health > 0)
                 return false;
         }
         return true;
@@ -235,7 +235,7 @@ public class LinearLevelManagerLvl2 : MonoBehaviour
     {
         foreach (Stats enemy in enemiesCore)
         {
-            if (enemy != null || enemy.Health > 0)
+            if (enemy != null && enemy.Health > 0)
                 return false;
         }
         return true;
@@ -255,7 +255,7 @@ public class LinearLevelManagerLvl2 : MonoBehaviour
     {
         foreach (Stats enemy in enemies4)
         {
-            if (enemy != null || enemy.Health > 0)
+            if (enemy != null && enemy.Health > 0)
                 return false;
         }
         return true;
@@ -265,7 +265,7 @@ public class LinearLevelManagerLvl2 : MonoBehaviour
     {
         foreach (Stats enemy in enemiesBoss)
         {
-            if (enemy != null || enemy.Health > 0)
+            if (enemy != null && enemy.Health > 0)
                 return false;
         }
         return true;
@@ -783,9 +783,9 @@ public class LinearLevelManagerLvl2 : MonoBehaviour
             {
                 if (LevelAmbience[i])
                     LevelAmbience[i].enabled = false;
-                CrouchTutorialObj.SetActive(false);
-                nightVisionCanvas.SetActive(false);
             }
+            CrouchTutorialObj.SetActive(false);
+            nightVisionCanvas.SetActive(false);
         }
     }
     /// <summary>

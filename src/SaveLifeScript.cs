@@ -80,7 +80,7 @@ public class SaveLifeScript : MonoBehaviour {
 
             // Restores normal game speed when play resumes.
             Time.timeScale = 1f;
-            if (!launchController.IAPLife && !launchController.NoAds)
+            if (launchController && !launchController.IAPLife && !launchController.NoAds)
             {
                 AnalyticsManager.Instance.IncrementDeathWatches();
                 AnalyticsManager.Instance.SendOffDeathVideos();

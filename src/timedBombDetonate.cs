@@ -14,13 +14,12 @@ public class timedBombDetonate : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
     {
-		
+        StartCoroutine(LetItGo());
 	}
 	
 	// Update is called once per frame
 	void Update ()
     {
-        StartCoroutine(LetItGo());
 	
 	}
 

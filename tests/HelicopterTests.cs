@@ -86,6 +86,41 @@ public class HelicopterTests
         Assert.False(shot.GetComponent<BoxCollider>().enabled);
         Assert.True(Host.RunUntil(() => !shot.activeSelf, 4));
         Assert.InRange(Time.time - fired, 3, 3.1f);
+
+        Assert.Same(shot, Fire(0));
+        Assert.False(shot.activeSelf);
+        Assert.Equal(88, player.hitPoints);
+        float Launch()
+        {
+            GameObject bullet = Object.FindObjectOfType<BulletPooling>().GetBullet();
+            bullet.SetActive(true);
+            return bullet.GetComponent<Rigidbody>().velocity.magnitude;
+        }
+        float speed = Launch();
+        Time.fixedDeltaTime = 1f / 30f;
+        try
+        {
+            Host.Step(1);
+            Assert.Equal(speed, Launch(), 3);
+        }
+        finally
+        {
+            Time.fixedDeltaTime = 1f / 60f;
+        }
+    }
+
+    [Fact]
+    public void TurretKeepsItsHeadingWhenItPitches()
+    {
+        Play.Scene("Helicopter");
+        Host.Step(1);
+        FlyingObjectAttack attack = Object.FindObjectOfType<FlyingObjectAttack>();
+        Transform turret = GameObject.Find("TurretGun").transform;
+        turret.localEulerAngles = new Vector3(0, 30, 0);
+        attack.AimToPlayer(GameObject.Find("FPS Player").transform.position);
+        Assert.Equal(30, turret.localEulerAngles.y, 2);
+        attack.Shoot2();
+        Assert.Equal(new Vector3(25, 30, 0).ToString(), turret.localEulerAngles.ToString());
     }
 
     [Fact]

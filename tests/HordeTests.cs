@@ -68,6 +68,9 @@ public class HordeTests
         Host.Run(0.2f);
         Assert.True(GameObject.Find("ResultPanel"));
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+        UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<ABTest_HordeModeManager>().gameObject);
+        Host.Step();
+        Assert.False(Has("Analytics event Level3Not Completed"));
     }
 
     [Fact]

@@ -61,6 +61,10 @@ public class LevelPropsTests
         Assert.Equal(50f, player.hitPoints);
         Assert.Single(Host.Log, "Explosion");
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+        GameObject second = Scenes.Make("Bomb2", null, new Vector3(20f, 0f, 0f));
+        Find<timedBombDetonate>("BombTimer").bombToGo = second.AddComponent<ExplosiveObjectNew>();
+        Host.Run(1f);
+        Assert.True(second);
     }
 
     [Fact]

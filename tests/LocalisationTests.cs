@@ -27,6 +27,19 @@ public class LocalisationTests
     }
 
     [Fact]
+    public void LanguageChosenByThePlayerStaysWhenTheMenuLoadsAgain()
+    {
+        Play.Scene("Menu");
+        Languages.instance.SetLanguage(AvailableLanguages.RUSSIAN);
+        Host.Load("Menu");
+        Host.Step();
+        string language = XLocalization.language;
+        XLocalization.language = "English (US)";
+        Assert.Equal("Russian (RUS)", language);
+        Assert.Equal("Главное меню", GameObject.Find("Title").GetComponent<Text>().text);
+    }
+
+    [Fact]
     public void LoadKeyFillsTheFirstComponentInOrder()
     {
         XLocalization.language = "English (US)";

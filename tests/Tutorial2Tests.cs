@@ -28,7 +28,7 @@ public class Tutorial2Tests
         void Gone(GameObject[] objs) => Array.ForEach(objs, UnityEngine.Object.Destroy);
         Action[] play =
         {
-            () => Kill(m.enemies), () => Walk(m.MoveToTutorialTrigger), () => Kill(m.enemies2),
+            () => Array.ForEach(m.enemies, s => Host.Set(s, "events", new Stats.Events()).Damage(1000f, Vector3.zero, Vector3.zero)), () => Walk(m.MoveToTutorialTrigger), () => Kill(m.enemies2),
             () => Walk(m.MoveToTutorialTrigger2), () => Kill(m.enemies3), () => Gone(m.UnlockTutorialObjs),
             () => Walk(m.MoveToTutorialTrigger3), () => Gone(m.BreakTutorialObjs),
             () => player.GetComponent<FPSRigidBodyWalker>().crouched = true, () => Walk(m.MoveToTutorialTriggerCrawl),
