@@ -269,7 +269,6 @@ public class ABTest_HordeModeManager : MonoBehaviour
         // Analytics
         string LevelName = UIInformationManager.Instance.m_LevelText.text;
         string EventName = "Level" + LevelName + "Not Completed";
-        string EventName2 = EventName;
 
         Dictionary<string, object> eventParameters = new Dictionary<string, object>();
 
@@ -278,7 +277,7 @@ public class ABTest_HordeModeManager : MonoBehaviour
         eventParameters.Add("NumberOfAmmoWatches", AnalyticsManager.Instance.m_NumberOfAmmoWatches);
         eventParameters.Add("TimeOnLevel", levelTimer);
 
-        UnityEngine.Analytics.Analytics.CustomEvent(EventName2, eventParameters);
+        UnityEngine.Analytics.Analytics.CustomEvent(EventName, eventParameters);
 
         AnalyticsManager.Instance.googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("DeathVideos").SetEventAction("Deaths").SetEventLabel(EventName).SetEventValue(AnalyticsManager.Instance.m_NumberOfDeaths));
         AnalyticsManager.Instance.googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("DeathVideos").SetEventAction("Watches").SetEventLabel(EventName).SetEventValue(AnalyticsManager.Instance.m_NumberOfDeathWatches));
@@ -297,7 +296,7 @@ public class ABTest_HordeModeManager : MonoBehaviour
 
     void SpawnEnemy()
     {
-        GameObject newEnemy = Instantiate(GetCorrectEnemy()) as GameObject;   //It spawns certain amount of enemy types depending on the wave that we are on using GetCorrectEnemy func
+        GameObject newEnemy = Instantiate(GetCorrectEnemy());   //It spawns certain amount of enemy types depending on the wave that we are on using GetCorrectEnemy func
 
         Debug.LogFormat("enemy type: {0}", newEnemy.name);
 
@@ -506,7 +505,6 @@ public class ABTest_HordeModeManager : MonoBehaviour
             string LevelName = UIInformationManager.Instance.m_LevelText.text;
             // With level text "3" this gives "Level3Completed".
             string EventName = "Level" + LevelName + "Completed";
-            string EventName2 = EventName;
 
             Dictionary<string, object> eventParameters = new Dictionary<string, object>();
 
@@ -515,7 +513,7 @@ public class ABTest_HordeModeManager : MonoBehaviour
             eventParameters.Add("NumberOfAmmoWatches", AnalyticsManager.Instance.m_NumberOfAmmoWatches);
             eventParameters.Add("TimeToFinishLevel", levelTimer);
 
-            UnityEngine.Analytics.Analytics.CustomEvent(EventName2, eventParameters);
+            UnityEngine.Analytics.Analytics.CustomEvent(EventName, eventParameters);
 
             AnalyticsManager.Instance.googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("DeathVideos").SetEventAction("Deaths").SetEventLabel(EventName).SetEventValue(AnalyticsManager.Instance.m_NumberOfDeaths));
             AnalyticsManager.Instance.googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("DeathVideos").SetEventAction("Watches").SetEventLabel(EventName).SetEventValue(AnalyticsManager.Instance.m_NumberOfDeathWatches));
@@ -591,7 +589,7 @@ public class ABTest_HordeModeManager : MonoBehaviour
 
                 case 1: //Spawn healthpack
 
-                    GameObject healthPackHelper = Instantiate(healthPack) as GameObject;
+                    GameObject healthPackHelper = Instantiate(healthPack);
 
                     Vector3 healthPackPosition = objectsSpawnPoints[Random.Range(0, objectsSpawnPoints.Length)].position;
 
@@ -602,7 +600,7 @@ public class ABTest_HordeModeManager : MonoBehaviour
 
                 case 2: //Spawn weapons
 
-                    GameObject weaponHelper = Instantiate(weaponsList[Random.Range(0, weaponsList.Length)]) as GameObject;
+                    GameObject weaponHelper = Instantiate(weaponsList[Random.Range(0, weaponsList.Length)]);
 
                     Vector3 weaponPosition = objectsSpawnPoints[Random.Range(0, objectsSpawnPoints.Length)].position;
 

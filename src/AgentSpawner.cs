@@ -42,7 +42,7 @@ public class AgentSpawner : MonoBehaviour
                 {
                     Quaternion spawnRotation = Quaternion.AngleAxis(Random.Range(0f, 360f), Vector3.up);
 
-                    GameObject go = Instantiate(agentPrefab, spawn.position, spawnRotation) as GameObject;
+                    GameObject go = Instantiate(agentPrefab, spawn.position, spawnRotation);
                     go.transform.parent = transform;
                     timeAtLastSpawn = Time.time;
                 }

@@ -16,7 +16,7 @@ public class CubePickupManager : MonoBehaviour{
     public void SpawnBlocks(Vector3 position, Material material){
         for(int i = 0; i < numberOfBlocks; i++){
             Vector3 offset = new Vector3(Random.Range(-spread, spread), Random.Range(-spread, spread), Random.Range(-spread, spread));
-            GameObject cube = Instantiate(cubePrefab, position + offset, Quaternion.identity) as GameObject;
+            GameObject cube = Instantiate(cubePrefab, position + offset, Quaternion.identity);
 
             foreach(Renderer cubeRenderer in cube.GetComponentsInChildren<Renderer>()){
                 cubeRenderer.material = material;

@@ -207,16 +207,12 @@ public class FlyingObjectAttack : MonoBehaviour {
         ghostObject.LookAt(transform);
 
 
-        Vector3 localPosition = ghostObject.localPosition;
-
-
         bulletInstantiationTransform.LookAt(ghostObject);
 
         Vector3 targetDirection2 = ghostObjectPosition - bulletInstantiationTransform.position;
 
         Debug.DrawRay(bulletInstantiationTransform.position, targetDirection2 * attackRange, Color.yellow);
 
-        RaycastHit hitCheck;
         GameObject gameObject = bulletPooling.GetBullet();
 
         // A null result means every pooled bullet is in flight, and this shot is skipped without
@@ -238,7 +234,6 @@ public class FlyingObjectAttack : MonoBehaviour {
 
         Debug.DrawRay(bulletInstantiationTransform.position, bulletInstantiationTransform.forward * attackRange, Color.yellow);
 
-        RaycastHit hitCheck;
 
         GameObject gameObject = bulletPooling.GetBullet();
 

@@ -794,7 +794,7 @@ public class LinearLevelManagerLvl2 : MonoBehaviour
     /// </summary>
     void NextStage()
     {
-        stage = (TutorialStage)((int)stage + 1);
+        stage++;
         fTimer = 0;
     }
 }
