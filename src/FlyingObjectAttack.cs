@@ -146,7 +146,7 @@ public class FlyingObjectAttack : MonoBehaviour {
         float opposite = transform.position.y - (playerPosition.y + heightOffset);
         float adjacent = Vector3.Distance(transform.position, playerPosition);
         float result = Mathf.Atan(opposite / adjacent);
-        float resultDegrees = 180.00f * result / 3.1415927f;
+        float resultDegrees = 180.00f * result / Mathf.PI;
 
 
 
@@ -187,7 +187,7 @@ public class FlyingObjectAttack : MonoBehaviour {
         Vector3 targetDirection = playerPosition - bulletInstantiationTransform.position;
 
         float distancePlayerHelicopter = Vector3.Distance(playerPosition, transform.position);
-        float inaccuracyDegreeToRad = inaccuracyDegree * 3.1415927f / 180.00f;
+        float inaccuracyDegreeToRad = inaccuracyDegree * Mathf.PI / 180.00f;
         // The offset length is the spread angle's tangent times the distance. Example: 5 degrees
         // at 40 m gives about 3.5 m.
         float tangentValue = distancePlayerHelicopter * Mathf.Tan(inaccuracyDegreeToRad);
@@ -213,14 +213,14 @@ public class FlyingObjectAttack : MonoBehaviour {
 
         Debug.DrawRay(bulletInstantiationTransform.position, targetDirection2 * attackRange, Color.yellow);
 
-        GameObject gameObject = bulletPooling.GetBullet();
+        GameObject bullet = bulletPooling.GetBullet();
 
         // A null result means every pooled bullet is in flight, and this shot is skipped without
         // an error.
-        if(gameObject != null){
-            gameObject.transform.position = bulletInstantiationTransform.position;
-            gameObject.transform.rotation = bulletInstantiationTransform.rotation;
-            gameObject.SetActive(true);
+        if(bullet != null){
+            bullet.transform.position = bulletInstantiationTransform.position;
+            bullet.transform.rotation = bulletInstantiationTransform.rotation;
+            bullet.SetActive(true);
         }
     }
 
@@ -235,12 +235,12 @@ public class FlyingObjectAttack : MonoBehaviour {
         Debug.DrawRay(bulletInstantiationTransform.position, bulletInstantiationTransform.forward * attackRange, Color.yellow);
 
 
-        GameObject gameObject = bulletPooling.GetBullet();
+        GameObject bullet = bulletPooling.GetBullet();
 
-        if(gameObject != null){
-            gameObject.transform.position = bulletInstantiationTransform.position;
-            gameObject.transform.rotation = bulletInstantiationTransform.rotation;
-            gameObject.SetActive(true);
+        if(bullet != null){
+            bullet.transform.position = bulletInstantiationTransform.position;
+            bullet.transform.rotation = bulletInstantiationTransform.rotation;
+            bullet.SetActive(true);
         }
     }
 
